@@ -1,0 +1,8 @@
+using UnityEngine;
+
+
+public class AnimTrigger : TriggerObject
+{
+    [HideInInspector]
+    public bool isFirstTime;
+}

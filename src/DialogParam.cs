@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public struct DialogParam
+{
+    public Vector3 position;
+    public DialogUI.Direction direction;
+} ;

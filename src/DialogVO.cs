@@ -1,0 +1,6 @@
+public struct DialogVO
+{
+    public bool inited;
+    public string id;
+    public string dialog;
+} ;

@@ -1,0 +1,7 @@
+/*
+ * Declares an empty class that holds no values or members.
+ */
+using UnityEngine;
+
+public class EditorValues {
+}

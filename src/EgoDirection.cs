@@ -1,0 +1,8 @@
+public enum EgoDirection
+{
+    none = 0,
+    left,
+    right,
+    up,
+    down,
+}

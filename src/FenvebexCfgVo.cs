@@ -1,0 +1,6 @@
+public struct FenvebexCfgVo
+{
+    public bool inited;
+    public string id;
+    public string value;
+} ;

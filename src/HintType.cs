@@ -1,0 +1,6 @@
+public enum HintType
+{
+    prop,
+    game,
+    randomGame,
+}

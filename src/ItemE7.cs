@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class ItemE7 : ItemC4A {
+    
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class ItemF0_1A : ItemD7A
+{
+}

@@ -1,0 +1,6 @@
+/*
+ * An empty PropertyAttribute that only tags fields and carries no data.
+ */
+using UnityEngine;
+
+public class LevelAttribute : PropertyAttribute { }

@@ -1,0 +1,6 @@
+public struct LevelVO
+{
+    public bool inited;
+    public string id;
+    public bool enable;
+} ;

@@ -1,0 +1,8 @@
+namespace Spine
+{
+
+	public enum RotateMode
+	{
+		Tangent, Chain, ChainScale
+	}
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace Spine
+{
+	[Flags]
+	public enum TransformMode
+	{
+		Normal = 0,
+		OnlyTranslation = 7, /* 001 + 010 + 100 */
+		NoRotationOrReflection = 1,
+		NoScale = 2,
+		NoScaleOrReflection = 6 /* 010 + 100 */
+	}
+}

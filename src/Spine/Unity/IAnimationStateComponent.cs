@@ -1,0 +1,7 @@
+namespace Spine.Unity
+{
+    public interface IAnimationStateComponent
+    {
+        AnimationState AnimationState { get; }
+    };
+}

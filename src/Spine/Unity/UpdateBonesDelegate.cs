@@ -1,0 +1,14 @@
+namespace Spine.Unity
+{
+    public delegate void UpdateBonesDelegate(ISkeletonAnimation animated);
+
+    public interface ISkeletonAnimation
+    {
+        event UpdateBonesDelegate UpdateLocal;
+        event UpdateBonesDelegate UpdateWorld;
+        event UpdateBonesDelegate UpdateComplete;
+
+        void LateUpdate();
+        Skeleton Skeleton { get; }
+    }
+}

@@ -1,0 +1,5 @@
+public enum TagType
+{
+    none = 0,
+    show,
+}

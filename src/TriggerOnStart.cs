@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class TriggerOnStart : BaseObject
+{
+    public TriggerObject[] triggers;
+    protected override void OnStart()
+    {
+        base.OnStart();
+        EgoTool.TurnTriggers(triggers, true);
+    }
+}

@@ -1,0 +1,6 @@
+public enum TwicePlayType
+{
+    none = 0,
+    first,
+    twice
+}
