@@ -186,4 +186,8 @@ public enum AudioId
     HintPageBtn,
     HintPaperCut,
     HintCoinShake,
+    F2AHeadAdd,
+    F2AHeadMinus,
+    F2ARepairSk,
+    F2ANotRepairSk,
 } ;

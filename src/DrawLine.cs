@@ -1,13 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public struct DrawLineVO
-{
-    public Vector3 from;
-    public Vector3 to;
-    public Color color;
-}
-
 public class DrawLine : BaseObject {
     public GameObject lineInstance;
     public Transform parent;

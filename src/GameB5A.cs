@@ -686,7 +686,7 @@ public class GameB5A : BaseMiniGame
                         for (int k = 0; k < lightDirs.Length; k++)
                         {
                             EgoDirection dir = lightDirs[k];
-                            if (state.GetLightType(dir) != StateB5A.LightType.empty)
+                            if (state.GetLightType(dir) != StateB5A.ItemType.empty)
                             {
                                 property.lightDirs.Add(dir);
                             }
@@ -791,7 +791,7 @@ public class GameB5A : BaseMiniGame
                 for (int j = 0; j < lightDirs.Length; j++)
                 {
                     EgoDirection lightDir = lightDirs[j];
-                    if (targetState.GetLightType(lightDir) != StateB5A.LightType.empty)
+                    if (targetState.GetLightType(lightDir) != StateB5A.ItemType.empty)
                     {
                         endProperty.lightDirs.Add(lightDir);
                     }

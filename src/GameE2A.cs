@@ -159,7 +159,7 @@ public class GameE2A : BaseMiniGame
 
         if (!itemList.CheckOutSide(next))
         {
-            if (!itemList.PutInto(item, next))
+            if (!itemList.PutInto(item, next, true))
             {
                 item.CanNotMove(itemList.GetPosition(next), dir);
             }

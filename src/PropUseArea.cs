@@ -40,7 +40,7 @@ public class PropUseArea : BaseObject
         }
 
         PropId propType = UserData.SelectedProp;
-        if (propType == PropId.none)
+        if (propType == PropId.PROP_NONE)
         {
             return;
         }

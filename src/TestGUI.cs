@@ -107,7 +107,7 @@ public class TestGUI : BaseObject {
 		// Keeps a prop from getting two buttons when several areas share it.
 		List<PropId> tmpEditList = new List<PropId> ();
 
-		PropId tmpPid = PropId.None;
+		PropId tmpPid = PropId.PROP_NONE;
 		GameId tmpGid = GameId.GAME_NONE;
 		for (int i = 0; i < max; i++) {
 			PropArea pa = propAreas [i];
@@ -117,7 +117,7 @@ public class TestGUI : BaseObject {
 			if (!pa.gameObject.activeInHierarchy) {
 				continue;
 			}
-			if (!pa.propId.Equals (PropId.None)) {
+			if (!pa.propId.Equals (PropId.PROP_NONE)) {
 				tmpPid = pa.propId;
 				// A prop whose game is already unlocked gets no button; for otherPropIds the game
 				// comes from GetMatchGameId.

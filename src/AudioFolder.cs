@@ -1,0 +1,5 @@
+// Folder an AudioParam is filed under, for filtering in the editor.
+public enum AudioFolder
+{
+	None = 0,
+}

@@ -1,0 +1,4 @@
+// Stand-in for NGUI's UISprite: a widget (size, pivot, colour, collider) with no atlas drawing.
+public class UISprite : UIWidget
+{
+}

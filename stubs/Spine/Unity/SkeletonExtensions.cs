@@ -1,0 +1,16 @@
+// Stand-in for Spine.Unity's SkeletonExtensions: Unity Color helpers on a Skeleton.
+using UnityEngine;
+
+namespace Spine.Unity
+{
+	public static class SkeletonExtensions
+	{
+		public static void SetColor (this Skeleton skeleton, Color color)
+		{
+			skeleton.R = color.r;
+			skeleton.G = color.g;
+			skeleton.B = color.b;
+			skeleton.A = color.a;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.Material: a named material asset (nothing is shaded here).
+namespace UnityEngine
+{
+	public class Material : Object
+	{
+	}
+}
