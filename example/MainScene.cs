@@ -176,7 +176,7 @@ public static class MainScene
 	static EgoScene Option (Transform ui)
 	{
 		OptionScene option = Screen<OptionScene> (ui, ScreenName.Option, 0, out Transform c);
-		ScreenButton (c, "OptionBackBtn", new Vector3 (-800, 420, 0), ScreenName.Menu, DialogId.confirmBtn);
+		ScreenButton (c, "OptionBackBtn", new Vector3 (-800, 420, 0), ScreenName.Menu, DialogId.none);
 		option.musicSlider = Slider (c, "MusicSlider", new Vector3 (0, 250, 0));
 		option.audioSlider = Slider (c, "SoundSlider", new Vector3 (0, 130, 0));
 		option.languages = new[] { LanguageId.English, LanguageId.Chinese };
@@ -256,8 +256,12 @@ public static class MainScene
 		GameObject go = button.gameObject;
 		GameMenuBtn menuBtn = go.AddComponent<GameMenuBtn> ();
 		menuBtn.tweenPos = go.AddComponent<TweenPosition> ();
-		menuBtn.tweenPos.from = new Vector3 (0, 120, 0) - game.btnGrid.transform.localPosition + game.switchBtn.transform.localPosition;
+		// Collapsed, the buttons sit shrunk to nothing under the menu button.
+		menuBtn.tweenPos.from = game.switchBtn.transform.localPosition - game.btnGrid.transform.localPosition;
 		menuBtn.tweenScale = go.AddComponent<TweenScale> ();
+		menuBtn.tweenScale.from = Vector3.zero;
+		menuBtn.tweenScale.to = Vector3.one;
+		go.transform.localScale = Vector3.zero;
 		menuBtn.tweenPos.duration = menuBtn.tweenScale.duration = 0.2f;
 		menuBtn.tweenPos.enabled = menuBtn.tweenScale.enabled = false;
 		menuBtn.playTween = go.AddComponent<UIPlayTween> ();
@@ -310,8 +314,8 @@ public static class MainScene
 		Button (c, "HintTabGameBtn", new Vector3 (-700, 200, 0), hint, "ClickTabGameBtn", DialogId.tabGameBtn_hint);
 		Button (c, "HintTabPropBtn", new Vector3 (-700, 80, 0), hint, "ClickTabPropBtn", DialogId.tabPropBtn_hint);
 		Button (c, "HintBuyBtn", new Vector3 (600, -400, 0), hint, "ClickBuyBtn", DialogId.buyBtn_hint);
-		hint.freeViewBtnLabel = Button (c, "HintFreeViewBtn", new Vector3 (-150, -300, 0), hint, "ClickFreeViewBtn", DialogId.freeViewBtn_hint).GetComponentInChildren<SceneLabel> ();
-		hint.payViewBtnLabel = Button (c, "HintPayViewBtn", new Vector3 (150, -300, 0), hint, "ClickPayViewBtn", DialogId.payViewBtn_hint).GetComponentInChildren<SceneLabel> ();
+		hint.freeViewBtnLabel = Button (c, "HintFreeViewBtn", new Vector3 (-150, -300, 0), hint, "ClickFreeViewBtn", DialogId.freeViewBtn_hint).GetComponentInChildren<SceneLabel> (true);
+		hint.payViewBtnLabel = Button (c, "HintPayViewBtn", new Vector3 (150, -300, 0), hint, "ClickPayViewBtn", DialogId.payViewBtn_hint).GetComponentInChildren<SceneLabel> (true);
 		hint.skipObj = Button (c, "HintSkipBtn", new Vector3 (400, -300, 0), hint, "ClickSkipBtn", DialogId.hintSkipBtn).gameObject;
 		Button (c, "HintCloseAnswerBtn", new Vector3 (400, 300, 0), hint, "ClickCloseAnswerBtn");
 		Button (c, "HintPropLeftBtn", new Vector3 (-400, 0, 0), hint, "ClickPropLeftBtn");

@@ -163,20 +163,25 @@ public static class EgoTool
 	/// </summary>
 	public static Vector3 WorldToNGUIPosition(Vector3 worldPos)
 	{
-		Vector3 screenPos = WorldToScreenPos(worldPos);
-		Vector3 pos = NGUICamera.ScreenToWorldPoint(screenPos);
+		Camera cam = NGUICamera;
+		if (cam == null)
+		{
+			cam = Camera.main;
+		}
+		Vector3 pos = cam.ScreenToWorldPoint(WorldToScreenPos(worldPos));
 		pos.z = 0;
 		return pos;
 	}
 
 	/// <summary>
-	/// The nearest NGUI collider under a screen point, seen through the UI camera, or null.
+	/// The nearest NGUI collider under a screen point, seen through the UI camera, or null (also
+	/// when there is no UI camera).
 	/// </summary>
 	public static GameObject PickNGUIObject(Vector2 screenPos)
 	{
 		Camera cam = NGUICamera;
 		RaycastHit hit;
-		if (Physics.Raycast(cam.ScreenPointToRay(screenPos), out hit, Mathf.Infinity, cam.cullingMask))
+		if (cam != null && Physics.Raycast(cam.ScreenPointToRay(screenPos), out hit, Mathf.Infinity, cam.cullingMask))
 		{
 			return hit.collider.gameObject;
 		}
@@ -228,16 +233,18 @@ public static class EgoTool
 		return new Vector2(width, height);
 	}
 
+	/// <summary>
+	/// The camera of the manager's UICamera, or null.
+	/// </summary>
 	private static Camera NGUICamera
 	{
 		get
 		{
-			Camera cam = null;
 			if (EgoManager.Current != null && EgoManager.Current.nguiCamera != null)
 			{
-				cam = EgoManager.Current.nguiCamera.GetComponent<Camera>();
+				return EgoManager.Current.nguiCamera.GetComponent<Camera>();
 			}
-			return cam != null ? cam : Camera.main;
+			return null;
 		}
 	}
 

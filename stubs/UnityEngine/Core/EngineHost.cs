@@ -249,12 +249,11 @@ namespace UnityEngine
 
 		static void DeactivateTree (GameObject go)
 		{
-			if (!go.activeSelf) return;
 			foreach (Component c in go.components.ToArray ()) {
 				Deactivate (c);
 				if (c is MonoBehaviour mb) mb.StopAllCoroutines ();
 			}
-			foreach (Transform child in go.transform.children.ToArray ()) DeactivateTree (child.gameObject);
+			foreach (Transform child in go.transform.children.ToArray ()) if (child.gameObject.activeSelf) DeactivateTree (child.gameObject);
 		}
 
 		// ---- destruction ----
