@@ -21,14 +21,50 @@ public static class Host
 	{
 		UnityEngine.Screen.SetResolution (1920, 1080, true);
 		EngineHost.Reset (persistentDataPath);
-		EngineHost.RegisterScene ("Logo_fenvebex", LogoScenes.BuildPublisherLogo);
-		EngineHost.RegisterScene ("Logo", LogoScenes.BuildStudioLogo);
-		EngineHost.RegisterScene ("MainScene", MainScene.Build);
+		Register ("Logo_fenvebex", LogoScenes.BuildPublisherLogo);
+		Register ("Logo", LogoScenes.BuildStudioLogo);
+		Register ("MainScene", MainScene.Build);
 		Console.WriteLine ("[host] persistentDataPath: " + Application.persistentDataPath);
+		Trace ();
 		Application.LoadLevel ("Logo_fenvebex");
 		while (!Booted && Time.time < MaxBootSeconds && !EngineHost.QuitRequested) EngineHost.Step ();
 		Console.WriteLine ("[host] booted at " + Time.time.ToString ("0.0", CultureInfo.InvariantCulture) + " s: " + Screens ());
 	}
+
+	static void Register (string scene, Action build)
+	{
+		EngineHost.RegisterScene (scene, () => {
+			Console.WriteLine ("[host] loading scene " + scene);
+			build ();
+		});
+	}
+
+	/// <summary>Shows the boot chain and the UI flow in the output through the game's public events.</summary>
+	static void Trace ()
+	{
+		EgoManager.On_InitedHandle -= OnInited;
+		EgoManager.On_InitedHandle += OnInited;
+		ConfigManager.On_LanguageChanged -= OnLanguageChanged;
+		ConfigManager.On_LanguageChanged += OnLanguageChanged;
+		GUIControl.On_SceneChangeHandle -= OnSceneChange;
+		GUIControl.On_SceneChangeHandle += OnSceneChange;
+		EgoWindow.On_WindowStateHandle -= OnWindowState;
+		EgoWindow.On_WindowStateHandle += OnWindowState;
+	}
+
+	static void OnInited ()
+	{
+		Console.WriteLine ("[host] EgoManager ready: GUIControl and the modules " + string.Join (", ", Array.ConvertAll (EgoManager.Current.extraModules, m => m.GetType ().Name)) + " initialise");
+	}
+
+	static void OnLanguageChanged ()
+	{
+		Console.WriteLine ("[host] ConfigManager: dialog table of " + UserData.CurrentLanguage + " loaded (" + (ConfigManager.LevelList?.Count ?? 0) + " levels, " + (ConfigManager.LanguageList?.Count ?? 0) + " languages)");
+	}
+
+	static void OnSceneChange (ScreenName from, ScreenName to) { Console.WriteLine ("[host] UI scene " + from + " -> " + to); }
+
+	static void OnWindowState (ScreenName window, bool shown) { Console.WriteLine ("[host] window " + window + (shown ? " shown" : " closed")); }
 
 	static bool Booted {
 		get {

@@ -73,10 +73,7 @@ public static class LogoScenes
 		GameObject go = Child (root.transform, "Camera");
 		Camera cam = go.AddComponent<Camera> ();
 		cam.orthographicSize = 1f;
-		cam.nearClipPlane = -10f;
-		cam.farClipPlane = 10f;
 		cam.depth = 1f;
-		cam.clearFlags = CameraClearFlags.Depth;
 		cam.cullingMask = 1 << UILayer;
 		UICamera uiCamera = go.AddComponent<UICamera> ();
 		uiCamera.eventReceiverMask = 1 << UILayer;

@@ -363,17 +363,17 @@ public static class MainScene
 	{
 		MapWindow map = Screen<MapWindow> (ui, ScreenName.Map, 20, out Transform c);
 		Button (c, "MapCloseBtn", new Vector3 (800, 420, 0), map, "BackScreen");
-		map.modernParent = Anchors (c, "ModernPoints", new[] { "Teach", "H3", "C4" });
+		map.modernParent = Anchors (c, "ModernPoints", new[] { Config.TeachLevel, Config.FIRST_LEVEL, Config.RocketTopLevel });
 		map.ancientParent = Anchors (c, "AncientPoints", Config.ancientLevels);
 		Fill (map, c);
 		return map;
 	}
 
-	/// <summary>The map's points, one child per level point (Config.ExchangeLevelPoint) along a line.</summary>
+	/// <summary>The map's points: one child per level, named by its point (Config.ExchangeLevelPoint), along a line.</summary>
 	static Transform Anchors (Transform parent, string name, string[] points)
 	{
 		Transform t = Child (parent, name).transform;
-		for (int i = 0; i < points.Length; i++) Child (t, points[i], new Vector3 (-700 + 100 * i, 0, 0));
+		for (int i = 0; i < points.Length; i++) Child (t, Config.ExchangeLevelPoint (points[i]), new Vector3 (-700 + 100 * i, 0, 0));
 		return t;
 	}
 

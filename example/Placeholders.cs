@@ -67,7 +67,7 @@ public static class Placeholders
 		if (parent == null) parent = component.transform;
 		for (Type t = component.GetType (); t != typeof (MonoBehaviour) && t != null; t = t.BaseType) {
 			foreach (FieldInfo f in t.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-				if (!(f.IsPublic || f.IsDefined (typeof (SerializeField), true)) || f.IsNotSerialized || keepNull.Contains (f.Name)) continue;
+				if (!(f.IsPublic || f.IsDefined (typeof (SerializeField), true)) || f.IsDefined (typeof (NonSerializedAttribute), false) || keepNull.Contains (f.Name)) continue;
 				// A Spine animation picked in the inspector: the placeholder skeleton plays any name for 1 s.
 				if (f.IsDefined (typeof (SpineAnimation), true)) {
 					if (f.FieldType == typeof (string) && string.IsNullOrEmpty ((string)f.GetValue (component))) f.SetValue (component, f.Name);

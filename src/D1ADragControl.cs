@@ -77,7 +77,7 @@ public class D1ADragControl : EgoDragAround
     {
         get
         {
-            return curHour % 12;
+            return (curHour % 12 + 12) % 12;
         }
     }
 

@@ -41,7 +41,7 @@ public class EgoDragAndDrop : EgoDragArea
 	{
 		base.OnDragBeginHandle (fingerPos, startPos);
 
-		dragOffset = transform.position - GetWorldPos (fingerPos);
+		dragOffset = transform.position - GetWorldPos (startPos);
 		dragOffset.z = 0;
 
 		DragBegin (gameObject);

@@ -187,7 +187,7 @@ public class ItemE5A : EgoDragAndDrop
     protected override void ControlStateChanged()
     {
         base.ControlStateChanged();
-        UpdateCollider(this.ControlEnable);
+        UpdateCollider(!this.ControlEnable);
     }
 
     void UpdateCollider()

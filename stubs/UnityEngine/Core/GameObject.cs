@@ -46,6 +46,8 @@ namespace UnityEngine
 		public Component AddComponent (Type type)
 		{
 			if (type == typeof (Transform)) return trans;
+			foreach (RequireComponent required in type.GetCustomAttributes (typeof (RequireComponent), true))
+				if (GetComponent (required.m_Type0) == null) AddComponent (required.m_Type0);
 			var c = (Component)Activator.CreateInstance (type, true);
 			EngineHost.InitSerializedFields (c, 0);
 			c.owner = this;

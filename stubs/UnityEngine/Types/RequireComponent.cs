@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.RequireComponent: component types that AddComponent adds alongside.
+// Stand-in for UnityEngine.RequireComponent: a component type that AddComponent adds alongside.
 using System;
 
 namespace UnityEngine
@@ -7,10 +7,7 @@ namespace UnityEngine
 	public sealed class RequireComponent : Attribute
 	{
 		public Type m_Type0;
-		public Type m_Type1;
-		public Type m_Type2;
 
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
 	}
 }
