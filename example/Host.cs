@@ -34,7 +34,7 @@ public static class Host
 	static void Register (string scene, Action build)
 	{
 		EngineHost.RegisterScene (scene, () => {
-			Console.WriteLine ("[host] loading scene " + scene);
+			Console.WriteLine ("[host] " + Time.time.ToString ("0.0", CultureInfo.InvariantCulture) + " s: loading scene " + scene);
 			build ();
 		});
 	}
@@ -111,11 +111,16 @@ public static class Host
 			Console.WriteLine ("[host] no active object named '" + name + "'");
 			return false;
 		}
+		Click (go);
+		return true;
+	}
+
+	public static void Click (GameObject go)
+	{
 		Collider col = go.GetComponent<Collider> ();
 		Collider2D col2D = go.GetComponent<Collider2D> ();
 		Vector3 centre = col != null ? col.bounds.center : col2D != null ? col2D.bounds.center : go.transform.position;
 		Tap (CameraFor (go).WorldToScreenPoint (centre));
-		return true;
 	}
 
 	/// <summary>The NGUI event camera that sees the object's layer, else the main camera.</summary>
@@ -140,14 +145,14 @@ public static class Host
 	}
 
 	/// <summary>Down at from, moved to to over DragFrames frames, then up.</summary>
-	public static void Drag (Vector2 from, Vector2 to)
+	public static void Drag (Vector2 from, Vector2 to, int frames = DragFrames)
 	{
 		Input.mousePosition = from;
 		EngineHost.Step ();
 		Input.SetMouseButton (0, true);
 		EngineHost.Step ();
-		for (int i = 1; i <= DragFrames; i++) {
-			Input.mousePosition = Vector2.Lerp (from, to, (float)i / DragFrames);
+		for (int i = 1; i <= frames; i++) {
+			Input.mousePosition = from + (to - from) * ((float)i / frames);
 			EngineHost.Step ();
 		}
 		Input.SetMouseButton (0, false);

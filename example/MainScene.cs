@@ -20,6 +20,7 @@ public static class MainScene
 
 		GameObject camGo = Child (rt, "Main Camera");
 		Camera mainCam = MainCamera (camGo);
+		camGo.AddComponent<UICamera> ().eventReceiverMask = mainCam.cullingMask;
 		manager.fixCamera = camGo.AddComponent<FixCamera> ();
 		manager.bgmSource = Child<AudioSource> (rt, "BGM");
 		manager.bgmSource.loop = true;

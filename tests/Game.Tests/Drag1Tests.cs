@@ -84,7 +84,7 @@ namespace Game.Tests
 		const GameId Id = GameId.B1Door;
 		const StateB5A.ItemType Red = StateB5A.ItemType.red, Blue = StateB5A.ItemType.blue;
 
-		// Lamps (red) on cells 0 and 1; pieces red, blue, red: a slide right by one lights both.
+		// Lamps (red) on cells 0 and 1; pieces blue, red, red: a slide left by one lights both.
 		static ItemListB5A Build ()
 		{
 			Transform level = Drag1Scene.NewLevel ();
@@ -120,7 +120,7 @@ namespace Game.Tests
 			var lit = new StateB5A.LightProperty { upType = Red };
 			game.cfgs = new[] { new GameB5A.Cfg {
 				states = new[] { lit, lit, new StateB5A.LightProperty () },
-				itemTypes = new[] { Red, Blue, Red } } };
+				itemTypes = new[] { Blue, Red, Red } } };
 			Drag1Scene.Area<DragAreaB5A> (level).game = game;
 			Drag1Scene.Open ();
 			return game.itemList;
@@ -135,19 +135,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SlidingTheRowRightWrapsThePiecesLightsTheLampsAndUnlocksOnce ()
+		public void SlidingTheRowLeftWrapsThePiecesLightsTheLampsAndUnlocksOnce ()
 		{
 			ItemListB5A grid = Build ();
 			var unlocks = Drag1Scene.CountUnlocks (Id);
 
-			Drag1Scene.Drag (0, 1);
+			Drag1Scene.Drag (1, 0);
 
 			Assert.Equal ("red red blue", Row (grid));
 			Assert.True (grid.GetSelctItem (0, 0).IsAllLightShow () && grid.GetSelctItem (1, 0).IsAllLightShow ());
 			Assert.Equal (1, unlocks ());
 			// solved: the row no longer moves
 			Play.Seconds (0.2f);
-			Drag1Scene.Drag (0, 1);
+			Drag1Scene.Drag (1, 0);
 			Assert.Equal ("red red blue", Row (grid));
 			Assert.Equal (1, unlocks ());
 		}
@@ -160,13 +160,13 @@ namespace Game.Tests
 
 			Play.Drag (Play.ScreenOf (Drag1Scene.Cell (0)), Play.ScreenOf (Drag1Scene.Cell (0.45f)), 3);
 			Play.Seconds (0.2f);
-			Assert.Equal ("red blue red", Row (grid));
+			Assert.Equal ("blue red red", Row (grid));
 			Assert.Equal (grid.GetSelctItem (0, 0).transform.position, grid.GetSelctItem (0, 0).inItem.transform.position);
 
-			Drag1Scene.Drag (1, 0);
+			Drag1Scene.Drag (0, 1);
 
-			Assert.Equal ("blue red red", Row (grid));
-			Assert.False (grid.GetSelctItem (1, 0).IsAllLightShow ());
+			Assert.Equal ("red blue red", Row (grid));
+			Assert.False (grid.GetSelctItem (0, 0).IsAllLightShow ());
 			Assert.Equal (0, unlocks ());
 		}
 	}

@@ -51,6 +51,9 @@ namespace Game.Tests
 			Play.DragWorld (centre + radius * Dir (fromDeg), centre + radius * Dir (toDeg));
 		}
 
+		/// <summary>Positions equal within Unity's Vector3 == tolerance.</summary>
+		public static void At (Vector3 expected, Vector3 actual) { Assert.True (expected == actual, "expected " + expected + ", was " + actual); }
+
 		static Vector3 Dir (float deg) { return new Vector3 (Mathf.Cos (deg * Mathf.Deg2Rad), Mathf.Sin (deg * Mathf.Deg2Rad), 0); }
 	}
 
@@ -112,7 +115,7 @@ namespace Game.Tests
 			Play.DragWorld (domino.transform.position, new Vector3 (-0.9f, -0.9f, 0));
 
 			Assert.Equal (1, unlocks.Count);
-			Assert.Equal (new Vector3 (-1, 0, 0), domino.transform.position);
+			Scene2.At (new Vector3 (-1, 0, 0), domino.transform.position);
 			Assert.False (domino.ControlEnable);
 		}
 
@@ -124,7 +127,7 @@ namespace Game.Tests
 
 			Play.DragWorld (domino.transform.position, new Vector3 (0.5f, -0.5f, 0));
 
-			Assert.Equal (new Vector3 (3, -3, 0), domino.transform.position);
+			Scene2.At (new Vector3 (3, -3, 0), domino.transform.position);
 			Assert.Null (domino.IntoItems);
 			Assert.Equal (0, unlocks.Count);
 		}
@@ -233,7 +236,7 @@ namespace Game.Tests
 			// 95 degrees counter-clockwise snaps to 90; 20 clockwise from 0 snaps to 342.
 			Scene2.DragAround (left.transform.position, 1.5f, 0, 95);
 			Assert.Equal (90, left.CurrentIntAngle);
-			Assert.Equal (new Vector3 (-3, 1.5f, 0), left.block.position);
+			Scene2.At (new Vector3 (-3, 1.5f, 0), left.block.position);
 			Assert.Equal (0, unlocks.Count);
 			Scene2.DragAround (right.transform.position, 1.5f, 0, -20);
 
@@ -247,7 +250,7 @@ namespace Game.Tests
 		{
 			using var unlocks = new UnlockCount (GameId.E1Door);
 			Build (new List<int> { 90, 0 });
-			Assert.Equal (new Vector3 (-3, 1.5f, 0), left.block.position);
+			Scene2.At (new Vector3 (-3, 1.5f, 0), left.block.position);
 
 			Scene2.DragAround (right.transform.position, 1.5f, 0, 20);
 
@@ -307,8 +310,8 @@ namespace Game.Tests
 			Slide (bottom, 2.4f);
 
 			Assert.Equal (1, unlocks.Count);
-			Assert.Equal (new Vector3 (2, -1, 0), bottom.slider.thumb.position);
-			Slide (top, -2);
+			Scene2.At (new Vector3 (2, -1, 0), bottom.slider.thumb.position);
+			Play.DragWorld (new Vector3 (-2, 1, 0), new Vector3 (-1, 1, 0));
 			Assert.Equal (2, top.CurrentStep);
 		}
 
@@ -317,7 +320,7 @@ namespace Game.Tests
 		{
 			using var unlocks = new UnlockCount (GameId.F4Game);
 			Build (new List<int> { 2, 1 });
-			Assert.Equal (new Vector3 (-1, -1, 0), bottom.slider.thumb.position);
+			Scene2.At (new Vector3 (-1, -1, 0), bottom.slider.thumb.position);
 
 			Slide (bottom, 0.9f);
 
@@ -396,13 +399,13 @@ namespace Game.Tests
 			Build ();
 
 			Tap (nodes [0]);
-			Assert.Equal (nodes [2].transform.position, red.transform.position);
+			Scene2.At (nodes [2].transform.position, red.transform.position);
 			Tap (nodes [1]);
 			Assert.Equal (0, unlocks.Count);
 			Tap (nodes [2]);
 
-			Assert.Equal (nodes [1].transform.position, red.transform.position);
-			Assert.Equal (nodes [0].transform.position, blue.transform.position);
+			Scene2.At (nodes [1].transform.position, red.transform.position);
+			Scene2.At (nodes [0].transform.position, blue.transform.position);
 			Assert.Same (red.lightIcon, red.spRender.sprite);
 			Assert.Equal (1, unlocks.Count);
 			Assert.False (nodes [0].ControlEnable);
@@ -418,7 +421,7 @@ namespace Game.Tests
 			Tap (nodes [0]);
 			Tap (nodes [2]);
 
-			Assert.Equal (nodes [0].transform.position, red.transform.position);
+			Scene2.At (nodes [0].transform.position, red.transform.position);
 			Assert.Equal (0, unlocks.Count);
 		}
 	}

@@ -8,16 +8,46 @@ namespace Game.Tests
 {
 	public static class Play
 	{
-		/// <summary>A fresh "LevelObject" root, as a level scene holds its objects, in a world with a main camera
-		/// (UICamera for clicks) and an EgoFinger (finger picks on every layer).</summary>
-		public static GameObject NewLevel ()
+		static bool booted;
+
+		/// <summary>The game as the example starts it, once per test process (its statics live as long as the program).</summary>
+		public static void Boot ()
 		{
-			EngineHost.Reset (System.IO.Path.Combine (System.IO.Path.GetTempPath (), "game-tests"));
-			var cam = new GameObject ("Main Camera", typeof (Camera), typeof (UICamera)) { tag = "MainCamera" };
-			cam.transform.position = new Vector3 (0, 0, -10);
-			cam.GetComponent<Camera> ().orthographicSize = 5.4f;
-			new GameObject ("Finger").AddComponent<EgoFinger> ().layerMask = -1;
-			return new GameObject ("LevelObject");
+			if (booted) return;
+			booted = true;
+			string data = System.IO.Path.Combine (System.IO.Path.GetTempPath (), "game-tests-" + System.Environment.ProcessId);
+			if (System.IO.Directory.Exists (data)) System.IO.Directory.Delete (data, true);
+			Host.Boot (data);
+		}
+
+		/// <summary>Enters a level as the game does (EgoManager.GotoLevel: its engine scene is empty here) and gives a
+		/// fresh "LevelObject" root for the objects that the level scene would hold, with the level's EgoFinger.</summary>
+		public static GameObject NewLevel (string level = "E1")
+		{
+			Boot ();
+			GUIControl.CloseAllWindow (false);
+			EgoManager.Current.GotoLevel (level);
+			for (int i = 0; i < 300 && EgoManager.Current.CurrentLevel != level; i++) Frames ();
+			var root = new GameObject ("LevelObject");
+			var finger = new GameObject ("Finger");
+			finger.transform.parent = root.transform;
+			finger.AddComponent<EgoFinger> ().layerMask = -1;
+			return root;
+		}
+
+		/// <summary>A run of the example in its own process (a restart of the program): the typed commands, then its output.</summary>
+		public static string RunExample (string dataDir, string commands)
+		{
+			var info = new System.Diagnostics.ProcessStartInfo ("dotnet", "\"" + System.IO.Path.Combine (System.AppContext.BaseDirectory, "Example.dll") + "\" \"" + dataDir + "\"") {
+				RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false
+			};
+			using (var p = System.Diagnostics.Process.Start (info)) {
+				p.StandardInput.Write (commands);
+				p.StandardInput.Close ();
+				string output = p.StandardOutput.ReadToEnd ();
+				p.WaitForExit ();
+				return output;
+			}
 		}
 
 		public static void Frames (int count = 1) { EngineHost.Step (count); }
@@ -27,40 +57,14 @@ namespace Game.Tests
 		public static Vector2 ScreenOf (GameObject go) { return ScreenOf (go.transform.position); }
 
 		/// <summary>Finger (mouse button 0) down and up on one point: FingerGestures' down, up, tap and NGUI's press and click.</summary>
-		public static void Tap (Vector2 screen)
-		{
-			Input.mousePosition = screen;
-			Input.SetMouseButton (0, true);
-			Frames ();
-			Input.SetMouseButton (0, false);
-			Frames (2);
-		}
+		public static void Tap (Vector2 screen) { Host.Tap (screen); }
 		public static void Tap (GameObject go) { Tap (ScreenOf (go)); }
 
-		/// <summary>An NGUI click on an object, seen through the camera whose culling mask holds its layer.</summary>
-		public static void Click (GameObject go)
-		{
-			Camera cam = Camera.main;
-			foreach (UICamera ui in Object.FindObjectsOfType<UICamera> ()) {
-				Camera c = ui.GetComponent<Camera> ();
-				if ((c.cullingMask & (1 << go.layer)) != 0 && ui.gameObject.activeInHierarchy) { cam = c; break; }
-			}
-			Tap ((Vector2)cam.WorldToScreenPoint (go.transform.position));
-		}
+		/// <summary>An NGUI click on an object's collider, seen through the event camera that holds its layer.</summary>
+		public static void Click (GameObject go) { Host.Click (go); }
 
 		/// <summary>Finger down at one point, moved in steps, released at the other.</summary>
-		public static void Drag (Vector2 from, Vector2 to, int steps = 8)
-		{
-			Input.mousePosition = from;
-			Input.SetMouseButton (0, true);
-			Frames ();
-			for (int i = 1; i <= steps; i++) {
-				Input.mousePosition = Vector2.Lerp (from, to, (float)i / steps);
-				Frames ();
-			}
-			Input.SetMouseButton (0, false);
-			Frames (2);
-		}
+		public static void Drag (Vector2 from, Vector2 to, int steps = Host.DragFrames) { Host.Drag (from, to, steps); }
 		public static void DragWorld (Vector3 from, Vector3 to, int steps = 8) { Drag (ScreenOf (from), ScreenOf (to), steps); }
 	}
 }
