@@ -72,6 +72,8 @@ public static class MainScene
 		objects.mainControl.sceneName = ScreenName.Menu;
 		GameObject effect = FullScreen (ui, "SceneSwitchEffect", 90, 0f);
 		objects.sceneSwitchEffect = effect.AddComponent<SceneSwitchEffect> ();
+		objects.defaultFontData.uiFont = Child<UIFont> (modules, "FontDefault");
+		objects.otherFontDatas = new[] { new ObjectControl.FontData { languageId = LanguageId.Chinese, uiFont = Child<UIFont> (modules, "FontChinese") } };
 		Fill (objects);
 
 		LevelControl levels = Child<LevelControl> (modules, "LevelControl");
@@ -178,6 +180,7 @@ public static class MainScene
 	{
 		OptionScene option = Screen<OptionScene> (ui, ScreenName.Option, 0, out Transform c);
 		ScreenButton (c, "OptionBackBtn", new Vector3 (-800, 420, 0), ScreenName.Menu, DialogId.none);
+		Label (c, "OptionTitle", DialogId.optionBtn, new Vector3 (0, 420, 0));
 		option.musicSlider = Slider (c, "MusicSlider", new Vector3 (0, 250, 0));
 		option.audioSlider = Slider (c, "SoundSlider", new Vector3 (0, 130, 0));
 		option.languages = new[] { LanguageId.English, LanguageId.Chinese };
@@ -389,8 +392,14 @@ public static class MainScene
 		Button (c, "NotebookCleanBtn", new Vector3 (800, -420, 0), painter, "ClickCleanDraw");
 		painter.penBtn = Toggle (c, "PenBtn", new Vector3 (-800, 300, 0), painter, "ToolChanged", 1);
 		Toggle (c, "EraserBtn", new Vector3 (-800, 180, 0), null, null, 1);
+		// White paper, a black pen; the eraser paints paper white (its default colour).
+		painter.baseTex = new Texture2D (8, 8) { name = "Paper" };
+		painter.baseTex.SetPixels (Array.ConvertAll (new Color[64], _ => Color.white));
+		painter.brushColor = Color.black;
 		painter.pageTabGrid = Child<UITable> (c, "PageTabs", new Vector3 (-400, 480, 0));
-		painter.pageToggles = new[] { Toggle (painter.pageTabGrid.transform, "PageTab1", Vector3.zero, painter, "PageChanged", 2) };
+		painter.pageToggles = new UIToggle[3];
+		for (int i = 0; i < painter.pageToggles.Length; i++)
+			painter.pageToggles[i] = Toggle (painter.pageTabGrid.transform, "PageTab" + (i + 1), Vector3.zero, painter, "PageChanged", 2);
 		painter.pageToggles[0].startsActive = true;
 		Fill (painter, c);
 		return notebook;

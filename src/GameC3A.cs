@@ -335,7 +335,7 @@ public class GameC3A : BaseMiniGame
 		if (item.child != null) {
 			MoveChilds (item.child, lastIndex);
 		} else if (item.parent != null) {
-;
+			MoveParents (item.parent, lastIndex);
 		}
 	}
 

@@ -121,5 +121,6 @@ public class OptionScene : EgoScene {
 
     void AudioValueChange() {
         NGUITools.soundVolume = audioSlider.value;
+        DataManager.SetData("Sound", NGUITools.soundVolume);
     }
 }

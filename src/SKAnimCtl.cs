@@ -79,6 +79,7 @@ public class SKAnimCtl
     public void SetAnimation(int trackIndex, string animName, bool isLoop, Action complete)
     {
 		completeHandle = complete;
+        currentAnimName = animName;
         skAnim.state.SetAnimation(trackIndex, animName, isLoop);
         AddCompleteHandle();
     }

@@ -122,6 +122,9 @@ namespace Game.Tests
 				states = new[] { lit, lit, new StateB5A.LightProperty () },
 				itemTypes = new[] { Blue, Red, Red } } };
 			Drag1Scene.Area<DragAreaB5A> (level).game = game;
+			game.door = Drag1Scene.Obj ("Door", level).AddComponent<Door> ();
+			game.door.gameId = Id;
+			game.door.unlockLevel.defaultLevel = "B4";
 			Drag1Scene.Open ();
 			return game.itemList;
 		}
@@ -145,10 +148,11 @@ namespace Game.Tests
 			Assert.Equal ("red red blue", Row (grid));
 			Assert.True (grid.GetSelctItem (0, 0).IsAllLightShow () && grid.GetSelctItem (1, 0).IsAllLightShow ());
 			Assert.Equal (1, unlocks ());
-			// solved: the row no longer moves
-			Play.Seconds (0.2f);
+			// solved: the row no longer moves; after backDelay the door leads to its unlocked level
 			Drag1Scene.Drag (1, 0);
 			Assert.Equal ("red red blue", Row (grid));
+			Play.Seconds (1);
+			Assert.Equal ("B4", EgoManager.Current.CurrentLevel);
 			Assert.Equal (1, unlocks ());
 		}
 

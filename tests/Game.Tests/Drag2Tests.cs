@@ -137,11 +137,13 @@ namespace Game.Tests
 	{
 		D1ADragControl clock;
 
-		// A clock face (collider 4x4 at the origin) whose hands start at 0:00 (or the cached time); the answer is 11:45.
-		void Build (List<int> cache)
+		// A clock face (collider 4x4 at the origin) whose hands start at 0:00 (or at the time kept when the level was
+		// left); the answer is 11:45.
+		void Build (bool again = false)
 		{
-			CacheData.d1ACacheData = cache;
 			Transform root = Play.NewLevel ().transform;
+			if (!again)
+				CacheData.d1ACacheData = null;
 			root.gameObject.SetActive (false);
 			var game = Scene2.Make<GameD1A> (root, "GameD1A", Vector3.zero);
 			game.gameId = GameId.D1RightDoor;
@@ -155,14 +157,13 @@ namespace Game.Tests
 			game.dragControl = clock;
 			root.gameObject.SetActive (true);
 			Play.Frames (2);
-			CacheData.d1ACacheData = null;
 		}
 
 		[Fact]
 		public void TurningTheMinuteHandBackPastTwelveSetsTheAnswerTime ()
 		{
 			using var unlocks = new UnlockCount (GameId.D1RightDoor);
-			Build (null);
+			Build ();
 
 			// 87 degrees counter-clockwise from 0:00: back to the previous hour.
 			Scene2.DragAround (Vector3.zero, 1.5f, 90, 177);
@@ -175,18 +176,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void CachedTimeIsRestoredAndAWrongTimeDoesNotUnlock ()
+		public void AWrongTimeDoesNotUnlockAndIsKeptWhenTheLevelIsEnteredAgain ()
 		{
 			using var unlocks = new UnlockCount (GameId.D1RightDoor);
-			Build (new List<int> { 11, 30 });
-			Assert.Equal (180f, clock.mimutesStick.localEulerAngles.z, 2);
+			Build ();
 
-			// 57 degrees clockwise: 11:39.
+			// 57 degrees clockwise: 0:09.
 			Scene2.DragAround (Vector3.zero, 1.5f, 0, -57);
-
-			Assert.Equal (11, clock.CurrentHour);
-			Assert.Equal (39, clock.CurrentMinutes);
 			Assert.Equal (0, unlocks.Count);
+			Build (true);
+
+			Assert.Equal (0, clock.CurrentHour);
+			Assert.Equal (9, clock.CurrentMinutes);
+			Assert.Equal (306f, clock.mimutesStick.localEulerAngles.z, 2);
 			Assert.True (clock.gameObject.activeSelf);
 		}
 	}
@@ -195,12 +197,13 @@ namespace Game.Tests
 	{
 		ItemE1A left, right;
 
-		// Two blocks on circles of radius 1.5 about (-3,0) and (3,0), at 0 degrees (or the cached angles); the
-		// answer is 90 and 342 degrees.
-		void Build (List<int> cache)
+		// Two blocks on circles of radius 1.5 about (-3,0) and (3,0), at 0 degrees (or at the angles kept when the
+		// level was left); the answer is 90 and 342 degrees.
+		void Build (bool again = false)
 		{
-			CacheData.e1ACacheData = cache;
 			Transform root = Play.NewLevel ().transform;
+			if (!again)
+				CacheData.e1ACacheData = null;
 			root.gameObject.SetActive (false);
 			var game = Scene2.Make<GameE1A> (root, "GameE1A", Vector3.zero);
 			game.gameId = GameId.E1Door;
@@ -211,7 +214,6 @@ namespace Game.Tests
 			game.answers = new List<int> { 90, 342 };
 			root.gameObject.SetActive (true);
 			Play.Frames (2);
-			CacheData.e1ACacheData = null;
 		}
 
 		static ItemE1A Item (GameE1A game, float x)
@@ -231,7 +233,7 @@ namespace Game.Tests
 		public void BlocksTurnedToTheAnswerAnglesUnlock ()
 		{
 			using var unlocks = new UnlockCount (GameId.E1Door);
-			Build (null);
+			Build ();
 
 			// 95 degrees counter-clockwise snaps to 90; 20 clockwise from 0 snaps to 342.
 			Scene2.DragAround (left.transform.position, 1.5f, 0, 95);
@@ -246,16 +248,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void CachedAnglesAreRestoredAndAWrongTurnDoesNotUnlock ()
+		public void AWrongTurnDoesNotUnlockAndTheAnglesAreKeptWhenTheLevelIsEnteredAgain ()
 		{
 			using var unlocks = new UnlockCount (GameId.E1Door);
-			Build (new List<int> { 90, 0 });
-			Scene2.At (new Vector3 (-3, 1.5f, 0), left.block.position);
+			Build ();
 
+			Scene2.DragAround (left.transform.position, 1.5f, 0, 95);
 			Scene2.DragAround (right.transform.position, 1.5f, 0, 20);
-
-			Assert.Equal (18, right.CurrentIntAngle);
 			Assert.Equal (0, unlocks.Count);
+			Build (true);
+
+			Assert.Equal (90, left.CurrentIntAngle);
+			Assert.Equal (18, right.CurrentIntAngle);
+			Scene2.At (new Vector3 (-3, 1.5f, 0), left.block.position);
 		}
 	}
 
@@ -263,11 +268,13 @@ namespace Game.Tests
 	{
 		ItemF4A top, bottom;
 
-		// Two 5-step sliders from x -2 to 2, at y 1 and -1, at step 0 (or the cached steps); the answer is steps 2 and 4.
-		void Build (List<int> cache)
+		// Two 5-step sliders from x -2 to 2, at y 1 and -1, at step 0 (or at the steps kept when the level was left);
+		// the answer is steps 2 and 4.
+		void Build (bool again = false)
 		{
-			CacheData.f4ACacheData = cache;
 			Transform root = Play.NewLevel ().transform;
+			if (!again)
+				CacheData.f4ACacheData = null;
 			root.gameObject.SetActive (false);
 			var game = Scene2.Make<GameF4A> (root, "GameF4A", Vector3.zero);
 			game.gameId = GameId.F4Game;
@@ -278,7 +285,6 @@ namespace Game.Tests
 			game.answers = new [] { 2, 4 };
 			root.gameObject.SetActive (true);
 			Play.Frames (2);
-			CacheData.f4ACacheData = null;
 		}
 
 		static ItemF4A Item (GameF4A game, float y)
@@ -303,7 +309,7 @@ namespace Game.Tests
 		public void SlidersAtTheAnswerStepsUnlockAndLock ()
 		{
 			using var unlocks = new UnlockCount (GameId.F4Game);
-			Build (null);
+			Build ();
 
 			Slide (top, 0.1f);
 			Assert.Equal (0, unlocks.Count);
@@ -316,16 +322,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void CachedStepsAreRestoredAndAWrongStepDoesNotUnlock ()
+		public void AWrongStepDoesNotUnlockAndTheStepsAreKeptWhenTheLevelIsEnteredAgain ()
 		{
 			using var unlocks = new UnlockCount (GameId.F4Game);
-			Build (new List<int> { 2, 1 });
-			Scene2.At (new Vector3 (-1, -1, 0), bottom.slider.thumb.position);
+			Build ();
 
+			Slide (top, 0.1f);
 			Slide (bottom, 0.9f);
-
-			Assert.Equal (3, bottom.CurrentStep);
 			Assert.Equal (0, unlocks.Count);
+			Build (true);
+
+			Assert.Equal (2, top.CurrentStep);
+			Scene2.At (new Vector3 (1, -1, 0), bottom.slider.thumb.position);
 		}
 	}
 

@@ -27,10 +27,13 @@ namespace Game.Tests
 			void CheckUnlock () { asked++; }
 		}
 
-		/// <summary>An inactive holder in a fresh level: its objects wake when it is activated, their fields set as a scene sets them.</summary>
-		static GameObject Level ()
+		/// <summary>An inactive holder in a level entered (in a new game unless told otherwise): its objects wake when it is
+		/// activated, their fields set as a scene sets them.</summary>
+		static GameObject Level (bool newGame = true)
 		{
 			GameObject level = Obj (Play.NewLevel (), "Level", Vector3.zero);
+			if (newGame)
+				UserData.DeleteGameData ();
 			level.SetActive (false);
 			return level;
 		}
@@ -65,12 +68,10 @@ namespace Game.Tests
 
 		#region Prop slots
 
-		/// <summary>The level of a GameP0A-family game: dialog bubble, prop-use layer and one slot per key taking Match or Pencil.</summary>
-		static T PropGame<T> (GameId gameId, params ExtraKey[] keys) where T : GameP0A
+		/// <summary>The level of a GameP0A-family game: the prop-use layer and one slot per key taking Match or Pencil.</summary>
+		static T PropGame<T> (GameId gameId, bool newGame, params ExtraKey[] keys) where T : GameP0A
 		{
-			GameObject level = Level ();
-			var dialog = Obj (level, "DialogUI", Vector3.zero).AddComponent<DialogUI> ();
-			dialog.dialogSp = Obj (dialog.gameObject, "Bubble", Vector3.zero).AddComponent<UISprite> ();
+			GameObject level = Level (newGame);
 			Obj (level, "PropUseArea", Vector3.zero).AddComponent<PropUseArea> ().propAreaLayer = 1 << PropLayer;
 			GameObject prefab = EngineHost.CreatePrefab ("Prop");
 			prefab.AddComponent<PropResource> ().spRender = prefab.AddComponent<SpriteRenderer> ();
@@ -109,11 +110,10 @@ namespace Game.Tests
 		[Fact]
 		public void GameP0A_TheRightPropsInTheSlotsUnlock ()
 		{
-			UserData.DeleteGameData ();
+			var game = PropGame<GameP0A> (GameId.P0AGame, true, ExtraKey.P0APropPlace1, ExtraKey.P0APropPlace2);
 			UserData.AddProp (PropId.Match);
 			UserData.AddProp (PropId.Pencil);
 			using var unlocks = new Unlocks ();
-			var game = PropGame<GameP0A> (GameId.P0AGame, ExtraKey.P0APropPlace1, ExtraKey.P0APropPlace2);
 
 			Place (PropId.Match, game.propControls[0]);
 			Assert.Equal (PropId.Match, game.propControls[0].CurrentPropId);
@@ -126,7 +126,7 @@ namespace Game.Tests
 			Assert.False (game.propControls[0].clickArea.activeSelf);
 
 			// Built again, the slots show their props and stay locked.
-			game = PropGame<GameP0A> (GameId.P0AGame, ExtraKey.P0APropPlace1, ExtraKey.P0APropPlace2);
+			game = PropGame<GameP0A> (GameId.P0AGame, false, ExtraKey.P0APropPlace1, ExtraKey.P0APropPlace2);
 			Assert.True (game.propControls[1].matchTargets[1].activeSelf);
 			Assert.False (game.propControls[1].clickArea.activeSelf);
 		}
@@ -134,11 +134,10 @@ namespace Game.Tests
 		[Fact]
 		public void GameF4_WrongPropsDoNotUnlockAndAClickTakesAPropBack ()
 		{
-			UserData.DeleteGameData ();
+			var game = PropGame<GameF4> (GameId.F4Game, true, ExtraKey.F4PropPlace1, ExtraKey.F4PropPlace2);
 			UserData.AddProp (PropId.Match);
 			UserData.AddProp (PropId.Pencil);
 			UserData.AddProp (PropId.Shell);
-			var game = PropGame<GameF4> (GameId.F4Game, ExtraKey.F4PropPlace1, ExtraKey.F4PropPlace2);
 
 			Place (PropId.Shell, game.propControls[0]);
 			Assert.Equal (PropId.PROP_NONE, UserData.SelectedProp);
@@ -164,7 +163,6 @@ namespace Game.Tests
 		[Fact]
 		public void GameF4TwicePlay_AfterItsGamesUnlockLoopsTheEyeThroughShowIndexs ()
 		{
-			UserData.DeleteGameData ();
 			GameObject level = Level ();
 			var play = Obj (level, "TwicePlay", Vector3.zero).AddComponent<GameF4TwicePlay> ();
 			play.gameIds = new List<GameId> { GameId.F4Game, GameId.F4BoxOpen };
@@ -209,9 +207,11 @@ namespace Game.Tests
 			Assert.Equal (0f, play.eye.arrow.localEulerAngles.z, 3);
 		}
 
-		static EggMechine_F2 EggMechine ()
+		/// <summary>The machine in a new game where the given games are solved.</summary>
+		static EggMechine_F2 EggMechine (GameId solved)
 		{
 			GameObject level = Level ();
+			UserData.UnlockGame (solved);
 			GameObject go = Obj (level, "EggMechine", Vector3.zero);
 			var m = go.AddComponent<EggMechine_F2> ();
 			m.skAnim = Skeleton (go);
@@ -236,10 +236,8 @@ namespace Game.Tests
 		[Fact]
 		public void EggMechine_F2_RepairedWithTheEggPressesItAtTheActionsEnd ()
 		{
-			UserData.DeleteGameData ();
-			UserData.UnlockGame (GameId.HandleUse);
 			using var unlocks = new Unlocks ();
-			EggMechine_F2 m = EggMechine ();
+			EggMechine_F2 m = EggMechine (GameId.HandleUse);
 			Assert.Equal ("idle_noEgg", m.skAnim.AnimationName);
 
 			UserData.UnlockGame (GameId.EggStoneUse);
@@ -260,9 +258,7 @@ namespace Game.Tests
 		[Fact]
 		public void EggMechine_F2_NotRepairedTheActionLeavesTheEgg ()
 		{
-			UserData.DeleteGameData ();
-			UserData.UnlockGame (GameId.EggStoneUse);
-			EggMechine_F2 m = EggMechine ();
+			EggMechine_F2 m = EggMechine (GameId.EggStoneUse);
 
 			Play.Click (m.gameObject);
 			Assert.Equal ("act_hasEgg_notRepaired", m.skAnim.AnimationName);
@@ -276,10 +272,9 @@ namespace Game.Tests
 		[Fact]
 		public void E0_1Xiyi_XiyiWalkingInWhileTheBirdIsThereScaresIt ()
 		{
-			UserData.DeleteGameData ();
-			UserData.UnlockGame (GameId.XiyiClick1);
 			using var unlocks = new Unlocks ();
 			GameObject level = Level ();
+			UserData.UnlockGame (GameId.XiyiClick1);
 			var xiyi = Obj (level, "E0_1", Vector3.zero).AddComponent<E0_1Xiyi> ();
 			xiyi.birdScareGameId = GameId.E0_1BirdScared;
 			xiyi.xiyiClickGameId = GameId.XiyiClick1;
@@ -313,7 +308,6 @@ namespace Game.Tests
 		[Fact]
 		public void E5Guanzi_TheNthClickUnlocks ()
 		{
-			UserData.DeleteGameData ();
 			using var unlocks = new Unlocks ();
 			GameObject level = Level ();
 			GameObject go = Skeleton (Obj (level, "Guanzi", Vector3.zero)).gameObject;
@@ -344,10 +338,9 @@ namespace Game.Tests
 		[Fact]
 		public void GirlControlD7_EveryTenthEntryShowsAnotherGirlWhoseClickUnlocksHerState ()
 		{
-			UserData.DeleteGameData ();
 			var datas = new[] { new SkeletonDataAsset (), new SkeletonDataAsset (), new SkeletonDataAsset () };
-			System.Func<GirlControlD7> enter = () => {
-				GameObject level = Level ();
+			System.Func<bool, GirlControlD7> enter = newGame => {
+				GameObject level = Level (newGame);
 				GameObject go = Obj (level, "Girl", Vector3.zero);
 				var girl = go.AddComponent<GirlControlD7> ();
 				girl.datas = datas;
@@ -363,15 +356,15 @@ namespace Game.Tests
 				return girl;
 			};
 
-			GirlControlD7 first = enter ();
+			GirlControlD7 first = enter (true);
 			Assert.Same (datas[0], first.skAnim.skeletonDataAsset);
 			Play.Click (first.gameObject);
 			Assert.Equal ("talk", first.skAnim.AnimationName);
 			Assert.True (UserData.GameIsUnLock (GameId.Talk_D7Girl));
 
 			for (int i = 1; i < 10; i++)
-				enter ();
-			GirlControlD7 tenth = enter ();
+				enter (false);
+			GirlControlD7 tenth = enter (false);
 			Assert.Same (datas[2], tenth.skAnim.skeletonDataAsset);
 			Assert.False (UserData.GameIsUnLock (GameId.FoundPumpkin));
 			Play.Click (tenth.gameObject);
@@ -381,7 +374,6 @@ namespace Game.Tests
 		[Fact]
 		public void DoctorControl_TheFourthTalkShowsTheAnswerAnimation ()
 		{
-			UserData.DeleteGameData ();
 			GameObject level = Level ();
 			SkeletonAnimation sk = Skeleton (Obj (level, "Doctor", Vector3.zero));
 			var talk = Obj (level, "Talk", Vector3.zero).AddComponent<DialogTrigger> ();
@@ -419,9 +411,8 @@ namespace Game.Tests
 		[Fact]
 		public void BookH4B_APageFlipsBehindItsAnimationAndFadesIn ()
 		{
-			UserData.DeleteGameData ();
-			UserData.UnlockGame (GameId.PencilUse);
 			GameObject level = Level ();
+			UserData.UnlockGame (GameId.PencilUse);
 			SkeletonAnimation sk = Skeleton (Obj (level, "Book", Vector3.zero));
 			var book = sk.gameObject.AddComponent<BookH4B> ();
 			book.skAnim = sk;

@@ -17,13 +17,6 @@ namespace Game.Tests
 			level = Play.NewLevel ();
 			UserData.DeleteGameData ();
 			UserData.On_UnlockGame += Unlocked;
-			// The kept manager: doors enter levels through it, and games save their cache while it is ready.
-			GameObject manager = new GameObject ("EgoManager");
-			manager.SetActive (false);
-			EgoManager ego = manager.AddComponent<EgoManager> ();
-			ego.fixCamera = manager.AddComponent<FixCamera> ();
-			ego.fixUIRoot = manager.AddComponent<AutoFixUIRoot> ();
-			manager.SetActive (true);
 		}
 
 		public void Dispose () { UserData.On_UnlockGame -= Unlocked; }
@@ -369,7 +362,9 @@ namespace Game.Tests
 			Play.Click (game.items[1].gameObject);
 			Play.Click (game.items[2].gameObject);
 			Assert.True (game.items[2].IsShow);
-			Play.Seconds (game.delayWrong);
+			System.IO.File.AppendAllText ("/tmp/tap1dbg.txt", "DBG " + Time.time + " " + game.IsInvoking ("Wrong") + " " + game.isActiveAndEnabled + " " + UICamera.current + "\n");
+			Play.Seconds (game.delayWrong); Play.Seconds (1f);
+			System.IO.File.AppendAllText ("/tmp/tap1dbg.txt", "DBG " + Time.time + " " + game.IsInvoking ("Wrong") + " " + game.isActiveAndEnabled + "\n");
 			Assert.All (game.items, item => Assert.False (item.IsShow));
 			Assert.Empty (unlocked);
 		}

@@ -14,6 +14,10 @@ namespace UnityEngine
 		public override bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
 		{
 			hitInfo = new RaycastHit();
+			// A box scaled to nothing has no volume to hit (local space would be undefined).
+			Vector3 s = transform.lossyScale;
+			if (s.x == 0f || s.y == 0f || s.z == 0f)
+				return false;
 			// The ray parameter t is the same in local space when the local direction is the image of the world direction.
 			Vector3 o = transform.InverseTransformPoint(ray.origin);
 			Vector3 d = transform.InverseTransformPoint(ray.origin + ray.direction) - o;
