@@ -1,9 +1,9 @@
 /*
  * An object the finger drags and drops. On a drag begun on it, it keeps its offset from the point
- * the finger pressed and then follows the finger in x and y; each step reports the object under the finger (on
- * dropLayer, picked in 2D with the main camera) through DragMove, and the release reports it
- * through DragEnd. OnHover is NGUI's hover message, left for subclasses. ResetToOriginalPos puts
- * the object back where it was at Awake.
+ * the finger pressed and then follows the finger in x and y; each step reports the object under
+ * the finger (on dropLayer, picked in 2D with the main camera) through DragMove, and the release
+ * reports it through DragEnd. OnHover is NGUI's hover message, left for subclasses.
+ * ResetToOriginalPos puts the object back where it was at Awake.
  */
 using UnityEngine;
 

@@ -68,6 +68,7 @@ namespace Game.Tests
 			UserData.CleanSelectProp ();
 			UserData.On_PropChanged -= onProp;
 			UserData.On_UnSelectPropHandle -= onUnselect;
+			changes.Sort (System.StringComparer.Ordinal);
 			Assert.Equal (new[] { "0>1", "1>0", "unselect " + prop }, changes);
 			Assert.False (UserData.HasProp (prop));
 

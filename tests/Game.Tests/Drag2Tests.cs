@@ -8,7 +8,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>Counts UserData.On_UnlockGame for one game while alive (after a new game).</summary>
-	sealed class UnlockCount : IDisposable
+	file sealed class UnlockCount : IDisposable
 	{
 		readonly GameId id;
 		public int Count;
@@ -25,7 +25,7 @@ namespace Game.Tests
 		public void Dispose () { UserData.On_UnlockGame -= OnUnlock; }
 	}
 
-	static class Scene2
+	file static class Scene2
 	{
 		/// <summary>An object with components under parent at a world position; the level root is kept inactive
 		/// while building, so Awake comes once the fields are set, as when a scene loads.</summary>

@@ -38,21 +38,18 @@ namespace Game.Tests
 			return level;
 		}
 
-		static GameObject Obj (GameObject parent, string name, Vector3 pos, bool collider = false)
+		static GameObject Obj (GameObject parent, string name, Vector3 pos)
 		{
 			var go = new GameObject (name);
 			go.transform.SetParent (parent.transform);
 			go.transform.position = pos;
-			if (collider)
-				go.AddComponent<BoxCollider2D> ();
 			return go;
 		}
 
 		/// <summary>A collider whose NGUI click runs target.method, as the levels wire ClickArea.</summary>
 		static GameObject ClickTo (GameObject go, MonoBehaviour target, string method)
 		{
-			if (go.GetComponent<Collider2D> () == null)
-				go.AddComponent<BoxCollider2D> ();
+			go.AddComponent<BoxCollider2D> ();
 			go.AddComponent<ClickArea> ().clickHandles.Add (new EventDelegate (target, method));
 			return go;
 		}
@@ -82,8 +79,8 @@ namespace Game.Tests
 			game.propControls = new PropControl[keys.Length];
 			for (int i = 0; i < keys.Length; i++) {
 				Vector3 pos = new Vector3 (i * 3 - 1.5f, 0, 0);
-				GameObject slot = Obj (game.gameObject, "Slot" + i, pos, true);
-				slot.layer = PropLayer;
+				GameObject slot = Obj (game.gameObject, "Slot" + i, pos);
+				slot.AddComponent<BoxCollider2D> ().gameObject.layer = PropLayer;
 				var ctl = game.propControls[i] = slot.AddComponent<PropControl> ();
 				ctl.propPrefab = prefab;
 				ctl.child = slot;
@@ -115,7 +112,11 @@ namespace Game.Tests
 			UserData.AddProp (PropId.Pencil);
 			using var unlocks = new Unlocks ();
 
+			var hit = EgoTool.PickNGUIObject (Play.ScreenOf (game.propControls[0].gameObject));
+			System.Console.WriteLine ("DBG ngui " + (hit == null ? "null" : hit.name + " parent " + (hit.transform.parent ? hit.transform.parent.name : "-")) + " level " + EgoManager.Current.CurrentLevel + " window " + GUIControl.currentWindow + " sel " + UserData.SelectedProp);
+			foreach (var pu in Object.FindObjectsOfType<PropUseArea> ()) System.Console.WriteLine ("DBG pua " + pu.name + " " + pu.transform.parent.name);
 			Place (PropId.Match, game.propControls[0]);
+			System.Console.WriteLine ("DBG after sel " + UserData.SelectedProp + " has " + UserData.HasProp (PropId.Match));
 			Assert.Equal (PropId.Match, game.propControls[0].CurrentPropId);
 			Assert.True (game.propControls[0].matchTargets[0].activeSelf);
 			Assert.False (UserData.HasProp (PropId.Match));

@@ -214,9 +214,9 @@ namespace Game.Tests
 
 			MessageBoard.Show ("first");
 			MessageBoard.Show ("second");
-			Play.Frames ();
+			Play.Seconds (1.4f);
 			Assert.Equal ("first", Text ("MessageLabel"));
-			Play.Seconds (1.5f);
+			Play.Seconds (0.2f);
 			Assert.Equal ("second", Text ("MessageLabel"));
 			Play.Seconds (1.5f);
 			Assert.Null (Find ("MessageLabel"));
@@ -356,10 +356,11 @@ namespace Game.Tests
 			Play.Boot ();
 			GameObject gameUI = Find ("UI Root");
 			gameUI.name = "Game UI Root";
+			RuntimePlatform platform = Application.platform;
+			Application.platform = RuntimePlatform.WindowsPlayer;
 			try {
 				var buildTime = typeof (CopyrightProtection).GetField ("buildTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-				bool checksDate = Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.Android;
-				foreach (var (force, protect, daysAgo, expired) in new[] { (true, false, 0, true), (false, true, 29, false), (false, true, 31, checksDate) }) {
+				foreach (var (force, protect, daysAgo, expired) in new[] { (true, false, 0, true), (false, true, 29, false), (false, true, 31, true) }) {
 					var ui = new GameObject ("UI Root");
 					var go = new GameObject ("Protection");
 					go.SetActive (false);
@@ -377,6 +378,7 @@ namespace Game.Tests
 					Play.Frames ();
 				}
 			} finally {
+				Application.platform = platform;
 				gameUI.name = "UI Root";
 			}
 			Assert.True (gameUI.activeSelf);

@@ -362,9 +362,7 @@ namespace Game.Tests
 			Play.Click (game.items[1].gameObject);
 			Play.Click (game.items[2].gameObject);
 			Assert.True (game.items[2].IsShow);
-			System.IO.File.AppendAllText ("/tmp/tap1dbg.txt", "DBG " + Time.time + " " + game.IsInvoking ("Wrong") + " " + game.isActiveAndEnabled + " " + UICamera.current + "\n");
-			Play.Seconds (game.delayWrong); Play.Seconds (1f);
-			System.IO.File.AppendAllText ("/tmp/tap1dbg.txt", "DBG " + Time.time + " " + game.IsInvoking ("Wrong") + " " + game.isActiveAndEnabled + "\n");
+			Play.Seconds (game.delayWrong + 0.1f);
 			Assert.All (game.items, item => Assert.False (item.IsShow));
 			Assert.Empty (unlocked);
 		}
@@ -443,9 +441,10 @@ namespace Game.Tests
 			Assert.Equal ("backToNothing", game.backAnim.AnimationName);
 			Play.Click (red.gameObject); // ignored while the back animation plays
 			Assert.Equal (new EgoPoint2 (0, 0), red.CurrentIndex);
-			Assert.Equal (game.itemList.GetPosition (1, 0), blue.transform.position);
+			Assert.Equal (new EgoPoint2 (1, 0), blue.CurrentIndex);
 			Play.Seconds (0.5f);
 			Assert.Equal ("nothing", game.backAnim.AnimationName);
+			Assert.Equal (game.itemList.GetPosition (1, 0), blue.transform.position);
 			Assert.Empty (unlocked);
 		}
 

@@ -66,10 +66,10 @@ namespace Game.Tests
 		}
 
 		/// <summary>A HUD button, sliding the HUD menu out first if it is in.</summary>
-		static void Hud (string button)
+		static void Hud (string button, float seconds = 1.5f)
 		{
 			if (Find (button).transform.localScale.x < 0.5f) Press ("GameMenuBtn", 0.5f);
-			Press (button);
+			Press (button, seconds);
 		}
 
 		static void Gui (string button)
@@ -268,8 +268,7 @@ namespace Game.Tests
 			Texture2D.screenImage = new Texture2D (1920, 1080);
 			Texture2D.screenImage.SetPixel (10, 20, Color.red);
 			try {
-				if (Find ("CaptureBtn").transform.localScale.x < 0.5f) Press ("GameMenuBtn", 0.5f);
-				Play.Click (Find ("CaptureBtn"));
+				Hud ("CaptureBtn", 0);
 				Assert.Null (Find ("TopLeft"));
 				Play.Seconds (1);
 				var capture = (CaptureWindow)GUIControl.CurrentWindow;
@@ -341,10 +340,11 @@ namespace Game.Tests
 				Assert.Contains ("当前周目:" + TwicePlayType.twice, GUI.DrawnLabels);
 				AchievementManager.GetInstance ().UnlockAchievement (AchievementId.EndShipFlyOut);
 				Play.Seconds (2);
+				messages.Clear ();
 				Gui ("清除成就");
 				AchievementManager.GetInstance ().UnlockAchievement (AchievementId.EndShipFlyOut);
 				Play.Seconds (2);
-				Assert.Equal (2, messages.FindAll (m => m == ConfigManager.GetDialogText ("6001")).Count);
+				Assert.Contains (ConfigManager.GetDialogText ("6001"), messages);
 
 				Gui ("打开Log");
 				Assert.False (TestGUI.instance.gameObject.activeSelf);

@@ -1,4 +1,4 @@
-// Stand-in for Spine's example SpineboyBeginnerModel: body state, facing and the Try* actions its input script calls.
+// Stand-in for Spine's example SpineboyBeginnerModel: body state and the Try* actions its input script calls.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -10,17 +10,15 @@ namespace Spine.Unity.Examples
 		const float JumpDuration = 1.2f;
 
 		public SpineBeginnerBodyState state;
-		public bool facingLeft;
 		public float shootInterval = 0.12f;
 
 		float lastShootTime = float.NegativeInfinity;
 
 		public event Action ShootEvent;
 
-		// A non-zero speed sets the facing; outside a jump the state follows whether it moves.
+		// Outside a jump the state follows whether it moves.
 		public void TryMove (float speed)
 		{
-			if (speed != 0f) facingLeft = speed < 0f;
 			if (state != SpineBeginnerBodyState.Jumping) {
 				state = speed == 0f ? SpineBeginnerBodyState.Idle : SpineBeginnerBodyState.Running;
 			}

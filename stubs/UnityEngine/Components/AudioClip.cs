@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AudioClip: a named clip with a length in seconds (no sound data).
+// Stand-in for UnityEngine.AudioClip: a named clip with a length in seconds and a load state (no sound data).
 namespace UnityEngine
 {
 	public sealed class AudioClip : Object
@@ -14,8 +14,12 @@ namespace UnityEngine
 
 		public float length { get { return m_Length; } }
 
+		/// <summary>Loaded until UnloadAudioData; playing it loads it again.</summary>
+		public AudioDataLoadState loadState { get; internal set; } = AudioDataLoadState.Loaded;
+
 		public bool UnloadAudioData()
 		{
+			loadState = AudioDataLoadState.Unloaded;
 			return true;
 		}
 	}

@@ -37,6 +37,8 @@ namespace UnityEngine
 
 		public void Play()
 		{
+			if (clip != null)
+				clip.loadState = AudioDataLoadState.Loaded;
 			playing = true;
 			startTime = Time.time;
 		}

@@ -15,14 +15,9 @@ namespace UnityEngine
 			get { Directory.CreateDirectory (dataPath); return dataPath; }
 			set { dataPath = value; }
 		}
-		public static RuntimePlatform platform
-		{
-			get {
-				if (OperatingSystem.IsWindows ()) return RuntimePlatform.WindowsPlayer;
-				if (OperatingSystem.IsMacOS ()) return RuntimePlatform.OSXPlayer;
-				return RuntimePlatform.LinuxPlayer;
-			}
-		}
+		/// <summary>The real OS unless the host sets another player platform.</summary>
+		public static RuntimePlatform platform { get; set; } = OperatingSystem.IsWindows () ? RuntimePlatform.WindowsPlayer
+			: OperatingSystem.IsMacOS () ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
 		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
 		public static bool isMobilePlatform { get { return false; } }

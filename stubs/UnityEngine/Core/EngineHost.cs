@@ -82,6 +82,8 @@ namespace UnityEngine
 					if (result is IEnumerator routine) mb.StartCoroutine (routine);
 				}
 			}
+			// One physics step per frame: FixedUpdate runs before Update, as Unity orders them.
+			foreach (MonoBehaviour mb in Behaviours ()) if (mb.started && mb.onEnabledCalled && !mb.destroyed) Call (mb, "FixedUpdate", null);
 			foreach (MonoBehaviour mb in Behaviours ()) if (mb.started && mb.onEnabledCalled && !mb.destroyed) Call (mb, "Update", null);
 			foreach (MonoBehaviour mb in Behaviours ()) RunInvokes (mb);
 			RunCoroutines (false);
