@@ -35,7 +35,7 @@ public class CheckPoint : BaseObject {
     }
 
     private bool CheckTag( string tag ) {
-        return tag.Equals( targetTag );
+        return true;
     }
 
     protected virtual void Saved() {

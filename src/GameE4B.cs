@@ -45,7 +45,7 @@ public class GameE4B : BaseMiniGame {
 
         if(!pass)
         {
-            
+            musicList.Clear();
         }else
         {
             CheckUnlock();

@@ -42,7 +42,7 @@ namespace Game.Tests
 			try { action (); } finally { AudioSystem.Instance.audios = audios; }
 		}
 
-		static float SwitchAlpha { get { return ObjectControl.instance.sceneSwitchEffect.GetComponent<UIWidget> ().alpha; } }
+		static float FadeAlpha { get { return EgoManager.Current.uiParent.Find ("CameraFade").GetComponent<UIWidget> ().alpha; } }
 
 		// ---- 1 level change ----
 
@@ -65,9 +65,9 @@ namespace Game.Tests
 			Assert.Equal ("H3", LevelControl.instance.LastLevel);
 			Assert.Equal (ScreenName.Game, GUIControl.currentScene);
 			Assert.True (root == null);
-			Assert.Equal (1f, SwitchAlpha);
+			Assert.Equal (1f, FadeAlpha);
 			Play.Seconds (0.4f);
-			Assert.Equal (0f, SwitchAlpha);
+			Assert.Equal (0f, FadeAlpha);
 
 			EgoManager.Current.PauseGame ();
 			float time = Time.time;
@@ -124,7 +124,9 @@ namespace Game.Tests
 
 			WaitLevel ("E1");
 			Assert.True (twirl.enabled && twirl.angle >= 180, "angle " + twirl.angle);
+			Assert.Equal (1f, FadeAlpha);
 			Play.Seconds (1.1f);
+			Assert.Equal (0f, FadeAlpha);
 			Assert.False (twirl.enabled);
 			Assert.Equal (360f, twirl.angle);
 			Assert.False (EffectManager.IsRunning);

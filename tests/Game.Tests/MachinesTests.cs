@@ -112,11 +112,7 @@ namespace Game.Tests
 			UserData.AddProp (PropId.Pencil);
 			using var unlocks = new Unlocks ();
 
-			var hit = EgoTool.PickNGUIObject (Play.ScreenOf (game.propControls[0].gameObject));
-			System.Console.WriteLine ("DBG ngui " + (hit == null ? "null" : hit.name + " parent " + (hit.transform.parent ? hit.transform.parent.name : "-")) + " level " + EgoManager.Current.CurrentLevel + " window " + GUIControl.currentWindow + " sel " + UserData.SelectedProp);
-			foreach (var pu in Object.FindObjectsOfType<PropUseArea> ()) System.Console.WriteLine ("DBG pua " + pu.name + " " + pu.transform.parent.name);
 			Place (PropId.Match, game.propControls[0]);
-			System.Console.WriteLine ("DBG after sel " + UserData.SelectedProp + " has " + UserData.HasProp (PropId.Match));
 			Assert.Equal (PropId.Match, game.propControls[0].CurrentPropId);
 			Assert.True (game.propControls[0].matchTargets[0].activeSelf);
 			Assert.False (UserData.HasProp (PropId.Match));

@@ -63,7 +63,7 @@ namespace Game.Tests
 			T tween = go.AddComponent<T> ();
 			tween.duration = 0.1f;
 			tween.enabled = false;
-			if (finished != null) EventDelegate.Add (tween.onFinished, finished);
+			EventDelegate.Add (tween.onFinished, finished);
 			return tween;
 		}
 
@@ -92,13 +92,13 @@ namespace Game.Tests
 
 		// ---- toggles: GameE3A and its subclasses over ItemE3A ----
 
-		GameE3A Toggles (Type type, params bool[] init)
+		GameE3A Toggles (Type type, int count = 2)
 		{
 			GameE3A game = (GameE3A)Game (type);
-			game.initIndexs = new List<bool> (init);
+			game.initIndexs = new List<bool> (new bool[count]);
 			game.answers = new List<bool> { true, false };
-			game.items = new ItemE3A[init.Length];
-			for (int i = 0; i < init.Length; i++) {
+			game.items = new ItemE3A[count];
+			for (int i = 0; i < count; i++) {
 				ItemE3A item = game.items[i] = Item<ItemE3A> (game.transform, i * 2);
 				item.spRender = item.gameObject.AddComponent<SpriteRenderer> ();
 				item.icons = Sprites (2);
@@ -110,7 +110,7 @@ namespace Game.Tests
 		[Fact]
 		public void TogglesE3A_ClickedToTheAnswer_UnlocksLocksItsItemsAndEntersTheDoor ()
 		{
-			GameE3A game = Toggles (typeof (GameE3A), false, false);
+			GameE3A game = Toggles (typeof (GameE3A));
 			Run (game);
 			Play.Click (game.items[0].gameObject);
 			Assert.Same (game.items[0].icons[0], game.items[0].spRender.sprite);
@@ -122,7 +122,7 @@ namespace Game.Tests
 		[Fact]
 		public void TogglesE3A_WrongClick_DoesNotUnlock ()
 		{
-			GameE3A game = Toggles (typeof (GameE3A), false, false);
+			GameE3A game = Toggles (typeof (GameE3A));
 			Run (game);
 			Play.Click (game.items[1].gameObject);
 			Assert.True (game.items[1].IsShow);
@@ -133,7 +133,7 @@ namespace Game.Tests
 		public void TogglesC1A_TheRandomSeedPicksTheAnswer ()
 		{
 			UserData.RandomSeed = 0; // seed 0 picks index 1 of 2
-			GameC1A game = (GameC1A)Toggles (typeof (GameC1A), false);
+			GameC1A game = (GameC1A)Toggles (typeof (GameC1A), 1);
 			game.answers = new List<bool> { false };
 			game.cfgs = new[] { new GameC1A.Cfg { answer = new List<bool> { false } }, new GameC1A.Cfg { answer = new List<bool> { true } } };
 			Run (game);
@@ -149,7 +149,7 @@ namespace Game.Tests
 		public void Toggles_BuiltAgain_RestoreTheShownItems (Type type)
 		{
 			for (int pass = 0; pass < 2; pass++) {
-				GameE3A game = Toggles (type, false, false);
+				GameE3A game = Toggles (type);
 				if (game is GameC1A c1A) c1A.cfgs = new[] { new GameC1A.Cfg { answer = game.answers } };
 				Run (game);
 				if (pass == 0) {
@@ -222,7 +222,7 @@ namespace Game.Tests
 		public void DialsE7_OnceUnlocked_SavesNothingAndIsBuiltAgainAtItsAnswerLocked ()
 		{
 			GameC4A game = Dials (typeof (GameE7));
-			game.door = null;
+			game.door = null; // the level stays, to build the game again
 			Run (game);
 			Play.Click (game.items[0].gameObject);
 			Play.Click (game.items[0].gameObject);

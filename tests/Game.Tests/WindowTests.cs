@@ -30,8 +30,11 @@ namespace Game.Tests
 			Application.logMessageReceived -= Log;
 			LLHIndeSDK.TestPaid = false;
 			GUIControl.CloseAllWindow (false);
-			if (GUIControl.currentScene == ScreenName.Game) EgoManager.Current.GotoMainScene ();
-			Play.Seconds (2);
+			if (GUIControl.currentScene == ScreenName.Game) {
+				if (Find ("PaintBtn")?.transform.localScale.x > 0.5f) Press ("GameMenuBtn", 0.5f);
+				EgoManager.Current.GotoMainScene ();
+			}
+			for (int i = 0; i < 900 && board.gameObject.activeInHierarchy; i++) Play.Frames ();
 		}
 
 		/// <summary>Each notice the message board shows.</summary>
