@@ -35,7 +35,7 @@ public class CheckPoint : BaseObject {
     }
 
     private bool CheckTag( string tag ) {
-        return true;
+        return tag.Equals( targetTag );
     }
 
     protected virtual void Saved() {

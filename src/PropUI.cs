@@ -147,7 +147,7 @@ public class PropUI : BaseObject
         {
             if (index > propList.Length - 1)
             {
-                index = propList.Length - 1;
+                index = 0;
             }
             else if (index < 0)
             {

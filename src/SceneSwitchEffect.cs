@@ -1,6 +1,7 @@
 /*
  * Switch effect that fades the screen to dark (toDark) or from dark to light over effectDuration
- * seconds, through a CameraFade on the same object (added when missing).
+ * seconds, through EgoManager's screen fade: the same fade that GotoLevel darkens before a level
+ * change, so EffectManager.LevelEntered brings the new level to light.
  */
 using System;
 using UnityEngine;
@@ -10,40 +11,22 @@ public class SceneSwitchEffect : BaseSwitchEffect
 	public float effectDuration = 0.5f;
 	public bool toDark = true;
 
-	private CameraFade fade;
-
 	public override void PlayEffect(Action finish)
 	{
 		base.PlayEffect(finish);
 		if (toDark)
 		{
-			Fade.LightToDark(effectDuration, EffectFinished);
+			EgoManager.Current.LightToDark(effectDuration, EffectFinished);
 		}
 		else
 		{
-			Fade.DarkToLight(effectDuration, EffectFinished);
+			EgoManager.Current.DarkToLight(effectDuration, EffectFinished);
 		}
 	}
 
 	public override void CleanEffect()
 	{
 		base.CleanEffect();
-		Fade.StopEffect();
-	}
-
-	private CameraFade Fade
-	{
-		get
-		{
-			if (fade == null)
-			{
-				fade = GetComponent<CameraFade>();
-				if (fade == null)
-				{
-					fade = gameObject.AddComponent<CameraFade>();
-				}
-			}
-			return fade;
-		}
+		EgoManager.Current.StopDarkEffect();
 	}
 }
