@@ -1,6 +1,4 @@
-// How an achievement is listed: a hidden one shows the hidden title and description until unlocked.
+// How an achievement is listed: the type column of Config/achievement, a number (0 normal, 1 hidden).
 public enum AchievementType
 {
-	Normal = 0,
-	Hidden = 1,
 }

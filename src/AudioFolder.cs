@@ -1,5 +1,4 @@
 // Folder an AudioParam is filed under, for filtering in the editor.
 public enum AudioFolder
 {
-	None = 0,
 }

@@ -3,7 +3,6 @@
  * forward, Play(false) replays them in reverse and hides target at the end. On_FinishedHandle is
  * raised once every tween has stopped (at once when target has none).
  */
-using UnityEngine;
 
 public class BaseEffect : PlayUITweens
 {

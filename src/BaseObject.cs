@@ -2,7 +2,7 @@
  * Base of the project's behaviours. Unity's Awake runs OnReadyAwake and then OnAwake; Start runs
  * OnStart and then marks the object as started, so a later OnEnable can tell a re-enable from the
  * first one. OnEnable, OnDisable and OnDestroy are the Unity messages themselves, made virtual for
- * subclasses to extend, and OnDrawGizmos forwards to DrawGizmosHandle.
+ * subclasses to extend. DrawGizmosHandle is the hook for subclasses' editor gizmos.
  */
 using UnityEngine;
 
@@ -20,11 +20,6 @@ public class BaseObject : MonoBehaviour
 	{
 		OnStart();
 		isStarted = true;
-	}
-
-	void OnDrawGizmos()
-	{
-		DrawGizmosHandle();
 	}
 
 	protected virtual void OnReadyAwake()

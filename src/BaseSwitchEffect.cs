@@ -4,7 +4,6 @@
  * replaced never reports.
  */
 using System;
-using UnityEngine;
 
 public class BaseSwitchEffect : BaseObject
 {

@@ -5,7 +5,6 @@
  * angle and curve maths, seeded random numbers, screenshots and a few platform calls. World units
  * are 100 design pixels, so a camera of orthographic size 5.4 shows 1080 pixels.
  */
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Object = UnityEngine.Object;

@@ -4,7 +4,6 @@
  * when clicked, moves the guide on to its next step. A next step of 0 or less ends the guide and
  * announces the stop.
  */
-using UnityEngine;
 
 public class GuideManager : BaseObject
 {

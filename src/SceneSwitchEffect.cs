@@ -4,7 +4,6 @@
  * change, so EffectManager.LevelEntered brings the new level to light.
  */
 using System;
-using UnityEngine;
 
 public class SceneSwitchEffect : BaseSwitchEffect
 {

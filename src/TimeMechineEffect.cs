@@ -4,7 +4,6 @@
  * afterwards, so EffectManager.LevelEntered can carry it on from 180 to 360 in the next level.
  */
 using System;
-using UnityEngine;
 
 public class TimeMechineEffect : BaseSwitchEffect
 {

@@ -5,7 +5,6 @@
  * TurnOffHandle. The base handles cancel this trigger's pending Invoke calls, so every turn
  * starts from a clean state.
  */
-using UnityEngine;
 
 public class TriggerObject : BaseObject
 {

@@ -9,10 +9,7 @@ public abstract class TBComponent : MonoBehaviour
 	[Serializable]
 	public class Message
 	{
-		public bool enabled = true;
 		public string methodName;
-		// null sends to this component's own game object
-		public GameObject target;
 
 		public Message ()
 		{
@@ -41,15 +38,14 @@ public abstract class TBComponent : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Sends msg.methodName with this component as argument to the message target (or this game object).
+	/// Sends msg.methodName with this component as argument to this game object.
 	/// </summary>
 	protected bool Send (Message msg)
 	{
-		if (!enabled || msg == null || !msg.enabled || string.IsNullOrEmpty (msg.methodName))
+		if (!enabled || msg == null || string.IsNullOrEmpty (msg.methodName))
 			return false;
 
-		GameObject target = msg.target != null ? msg.target : gameObject;
-		target.SendMessage (msg.methodName, this, SendMessageOptions.DontRequireReceiver);
+		gameObject.SendMessage (msg.methodName, this, SendMessageOptions.DontRequireReceiver);
 		return true;
 	}
 

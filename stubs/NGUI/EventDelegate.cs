@@ -13,9 +13,6 @@ public class EventDelegate
 	[SerializeField] string mMethodName;
 	[NonSerialized] Callback mCachedCallback;
 
-	/// <summary>Removed from its list after it has run once.</summary>
-	public bool oneShot = false;
-
 	public EventDelegate () { }
 
 	public EventDelegate (Callback call)
@@ -29,18 +26,6 @@ public class EventDelegate
 	{
 		mTarget = target;
 		mMethodName = methodName;
-	}
-
-	public MonoBehaviour target
-	{
-		get { return mTarget; }
-		set { mTarget = value; mCachedCallback = null; }
-	}
-
-	public string methodName
-	{
-		get { return mMethodName; }
-		set { mMethodName = value; mCachedCallback = null; }
 	}
 
 	/// <summary>Runs the callback; false when there is none (a destroyed target or a method not found).</summary>
@@ -76,7 +61,7 @@ public class EventDelegate
 		return mTarget == target && mMethodName == methodName;
 	}
 
-	/// <summary>Runs every delegate of the list in order; one-shot ones are removed after running.</summary>
+	/// <summary>Runs every delegate of the list in order.</summary>
 	static public void Execute (List<EventDelegate> list)
 	{
 		if (list == null) return;
@@ -88,11 +73,6 @@ public class EventDelegate
 				del.Execute();
 				if (i >= list.Count) break;
 				if (list[i] != del) continue;
-				if (del.oneShot)
-				{
-					list.RemoveAt(i);
-					continue;
-				}
 			}
 			++i;
 		}

@@ -7,7 +7,6 @@ public class UICamera : MonoBehaviour
 	public enum ControlScheme
 	{
 		Mouse,
-		Touch,
 		Controller,
 	}
 

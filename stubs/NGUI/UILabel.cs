@@ -1,5 +1,4 @@
 // Stand-in for NGUI's UILabel: a widget that holds its text and bitmap font; ProcessText fits the height to the text.
-using UnityEngine;
 
 public class UILabel : UIWidget
 {

@@ -102,13 +102,13 @@ public abstract class UITweener : MonoBehaviour
 			{
 				UITweener before = current;
 				current = this;
-				// Handlers may set new ones; the ones that are not one-shot are kept after them.
+				// Handlers may set new ones; the old ones are kept after them.
 				List<EventDelegate> temp = onFinished;
 				onFinished = new List<EventDelegate>();
 				EventDelegate.Execute(temp);
 				foreach (EventDelegate ed in temp)
 				{
-					if (ed != null && !ed.oneShot) EventDelegate.Add(onFinished, ed);
+					if (ed != null) EventDelegate.Add(onFinished, ed);
 				}
 				current = before;
 			}
@@ -136,10 +136,6 @@ public abstract class UITweener : MonoBehaviour
 		}
 		Update();
 	}
-
-	public void PlayForward () { Play(true); }
-
-	public void PlayReverse () { Play(false); }
 
 	/// <summary>Plays back towards 0 when past the start, else forward.</summary>
 	public void Toggle ()

@@ -13,8 +13,6 @@ namespace Spine
 		public event TrackEntryDelegate Start, End, Complete;
 		public event TrackEntryEventDelegate Event;
 
-		public float TimeScale { get; set; } = 1f;
-
 		readonly SkeletonDataAsset data;
 		readonly List<TrackEntry> tracks = new List<TrackEntry> ();
 
@@ -73,11 +71,10 @@ namespace Spine
 
 		public void Update (float delta)
 		{
-			delta *= TimeScale;
 			for (int i = 0; i < tracks.Count; i++) {
 				TrackEntry entry = tracks[i];
 				if (entry == null) continue;
-				float d = delta * entry.TimeScale;
+				float d = delta;
 				if (entry.Delay > 0f) {
 					entry.Delay -= d;
 					if (entry.Delay > 0f) continue;

@@ -8,13 +8,11 @@ namespace Spine
 		public Animation Animation { get; internal set; }
 		public int TrackIndex { get; internal set; }
 		public bool Loop { get; set; }
-		public float TimeScale { get; set; } = 1f;
 		// Queued: the previous entry's track time at which this one starts. Current: time still to wait.
 		public float Delay { get; set; }
 		public float TrackTime { get; set; }
 		// The track time at which the entry is removed from its track (End fires).
 		public float TrackEnd { get; set; } = float.MaxValue;
-		public bool IsComplete { get { return TrackTime >= Animation.Duration; } }
 
 		public event AnimationState.TrackEntryDelegate Start, End, Complete;
 		public event AnimationState.TrackEntryEventDelegate Event;

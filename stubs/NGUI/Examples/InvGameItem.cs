@@ -19,7 +19,6 @@ public class InvGameItem
 		Enchanted,
 		Epic,
 		Legendary,
-		_LastDoNotUse,
 	}
 
 	[SerializeField] int mBaseItemID = 0;

@@ -7,7 +7,6 @@ namespace Spine.Unity
 	{
 		public SkeletonDataAsset skeletonDataAsset;
 		public bool loop;
-		public float timeScale = 1f;
 		[System.NonSerialized] public AnimationState state;
 
 		[SerializeField] string _animationName;
@@ -60,7 +59,7 @@ namespace Spine.Unity
 		public void Update ()
 		{
 			if (!valid) return;
-			state.Update (Time.deltaTime * timeScale);
+			state.Update (Time.deltaTime);
 			UpdateLocal?.Invoke (this);
 			UpdateWorld?.Invoke (this);
 			UpdateComplete?.Invoke (this);

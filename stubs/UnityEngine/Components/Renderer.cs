@@ -1,11 +1,10 @@
-// Stand-in for UnityEngine.Renderer: enabled, sorting, materials, world bounds, and OnBecameVisible/OnBecameInvisible when it enters or leaves Camera.main's view.
+// Stand-in for UnityEngine.Renderer: sorting, materials, world bounds, and OnBecameVisible/OnBecameInvisible when it enters or leaves Camera.main's view.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public class Renderer : Component
 	{
-		[SerializeField] bool m_Enabled = true;
 		[SerializeField] Material[] m_Materials = new Material[0];
 		public int sortingOrder;
 		public string sortingLayerName = "Default";
@@ -20,8 +19,6 @@ namespace UnityEngine
 			EngineHost.AfterUpdate += UpdateVisibility;
 		}
 
-		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-
 		public virtual Bounds bounds
 		{
 			get { return new Bounds(transform.position, Vector3.zero); }
@@ -35,7 +32,7 @@ namespace UnityEngine
 			set { m_Materials = new Material[] { value }; }
 		}
 
-		/// <summary>Called after the Update callbacks of each frame: a renderer is visible while enabled, active and its bounds overlap Camera.main's view.</summary>
+		/// <summary>Called after the Update callbacks of each frame: a renderer is visible while active and its bounds overlap Camera.main's view.</summary>
 		static void UpdateVisibility()
 		{
 			Camera cam = Camera.main;
@@ -46,8 +43,6 @@ namespace UnityEngine
 				Vector3 max = cam.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0f));
 				foreach (Renderer r in Object.FindObjectsOfType<Renderer>())
 				{
-					if (!r.m_Enabled)
-						continue;
 					Bounds b = r.bounds;
 					if (b.min.x <= max.x && b.max.x >= min.x && b.min.y <= max.y && b.max.y >= min.y)
 						now.Add(r);

@@ -21,16 +21,11 @@ namespace UnityEngine
 		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
 		public static bool isMobilePlatform { get { return false; } }
-		public static string version { get { return "1.0"; } }
-		public static int loadedLevel { get { return EngineHost.SceneIndex (EngineHost.LoadedScene); } }
-		public static string loadedLevelName { get { return EngineHost.LoadedScene; } }
 
 		public static void LoadLevel (string name) { EngineHost.LoadScene (name); }
-		public static void LoadLevel (int index) { EngineHost.LoadScene (EngineHost.SceneName (index)); }
 		public static AsyncOperation LoadLevelAsync (string name) { return EngineHost.LoadSceneAsync (name); }
 		public static AsyncOperation LoadLevelAsync (int index) { return EngineHost.LoadSceneAsync (EngineHost.SceneName (index)); }
 		public static void Quit () { EngineHost.RequestQuit (); }
-		public static void OpenURL (string url) { Debug.Log ("OpenURL: " + url); }
 
 		public static void CaptureScreenshot (string filename)
 		{

@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Component and UnityEngine.Behaviour: components on a GameObject, enabled state.
-using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -16,20 +14,12 @@ namespace UnityEngine
 		public bool CompareTag (string t) { return owner.CompareTag (t); }
 
 		public T GetComponent<T> () { return owner.GetComponent<T> (); }
-		public Component GetComponent (Type type) { return owner.GetComponent (type); }
 		public T[] GetComponents<T> () { return owner.GetComponents<T> (); }
 		public T GetComponentInChildren<T> (bool includeInactive = false) { return owner.GetComponentInChildren<T> (includeInactive); }
 		public T[] GetComponentsInChildren<T> (bool includeInactive = false) { return owner.GetComponentsInChildren<T> (includeInactive); }
-		public T GetComponentInParent<T> () { return owner.GetComponentInParent<T> (); }
-		public T[] GetComponentsInParent<T> (bool includeInactive = false) { return owner.GetComponentsInParent<T> (includeInactive); }
 
-		public void SendMessage (string methodName) { owner.SendMessage (methodName); }
-		public void SendMessage (string methodName, object value) { owner.SendMessage (methodName, value); }
-		public void SendMessage (string methodName, SendMessageOptions options) { owner.SendMessage (methodName, options); }
-		public void SendMessage (string methodName, object value, SendMessageOptions options) { owner.SendMessage (methodName, value, options); }
 		public void SendMessageUpwards (string methodName, SendMessageOptions options) { owner.SendMessageUpwards (methodName, options); }
 		public void SendMessageUpwards (string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.SendMessageUpwards (methodName, value, options); }
-		public void BroadcastMessage (string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.BroadcastMessage (methodName, parameter, options); }
 	}
 
 	public class Behaviour : Component

@@ -119,8 +119,7 @@ namespace UnityEngine
 		{
 			foreach (var entry in mb.invokes.ToArray ()) {
 				if (mb.destroyed || !mb.invokes.Contains (entry) || Time.time < entry.time) continue;
-				if (entry.repeat > 0f) entry.time += entry.repeat;
-				else mb.invokes.Remove (entry);
+				mb.invokes.Remove (entry);
 				if (mb.gameObject.activeInHierarchy) Call (mb, entry.method, null);
 			}
 		}
@@ -393,7 +392,7 @@ namespace UnityEngine
 			}
 		}
 
-		internal static Object Clone (Object original, Transform parent, bool worldPositionStays, bool setPose = false, Vector3 position = default (Vector3), Quaternion rotation = default (Quaternion))
+		internal static Object Clone (Object original)
 		{
 			if (original == null) throw new ArgumentException ("The Object you want to instantiate is null.");
 			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
@@ -411,8 +410,6 @@ namespace UnityEngine
 						if (IsSerialized (f)) f.SetValue (pair.Value, CloneValue (f.GetValue (oc), map, 0));
 				}
 			clone.name = source.name + "(Clone)";
-			if (parent != null) clone.transform.SetParent (parent, worldPositionStays);
-			if (setPose) { clone.transform.position = position; clone.transform.rotation = rotation; }
 			if (clone.activeInHierarchy) ActivateTree (clone);
 			return original is GameObject ? clone : (Object)map[original];
 		}

@@ -58,9 +58,7 @@ namespace UnityEngine
 
 		public T GetComponent<T> () { foreach (var c in components) if (!c.destroyed && c is T t) return t; return default (T); }
 		public Component GetComponent (Type type) { foreach (var c in components) if (!c.destroyed && type.IsInstanceOfType (c)) return c; return null; }
-		public Component GetComponent (string type) { foreach (var c in components) if (!c.destroyed && c.GetType ().Name == type) return c; return null; }
 		public T[] GetComponents<T> () { return components.Where (c => !c.destroyed).OfType<T> ().ToArray (); }
-		public Component[] GetComponents (Type type) { return components.Where (c => !c.destroyed && type.IsInstanceOfType (c)).ToArray (); }
 		public T GetComponentInChildren<T> (bool includeInactive = false) { return GetComponentsInChildren<T> (includeInactive).FirstOrDefault (); }
 		public T[] GetComponentsInChildren<T> (bool includeInactive = false)
 		{
@@ -83,8 +81,6 @@ namespace UnityEngine
 			return list.ToArray ();
 		}
 
-		public void SendMessage (string methodName) { SendMessage (methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage (string methodName, object value) { SendMessage (methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage (string methodName, SendMessageOptions options) { SendMessage (methodName, null, options); }
 		public void SendMessage (string methodName, object value, SendMessageOptions options)
 		{
@@ -97,18 +93,6 @@ namespace UnityEngine
 			bool received = false;
 			for (Transform t = trans; t != null; t = t.parent) received |= EngineHost.Send (t.gameObject, methodName, value);
 			if (!received && options == SendMessageOptions.RequireReceiver) Debug.LogError ("SendMessage " + methodName + " has no receiver!");
-		}
-		public void BroadcastMessage (string methodName, SendMessageOptions options) { BroadcastMessage (methodName, null, options); }
-		public void BroadcastMessage (string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			if (!Broadcast (this, methodName, parameter) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError ("BroadcastMessage " + methodName + " has no receiver!");
-		}
-		static bool Broadcast (GameObject go, string methodName, object parameter)
-		{
-			bool received = EngineHost.Send (go, methodName, parameter);
-			foreach (Transform child in go.trans.children.ToArray ()) received |= Broadcast (child.gameObject, methodName, parameter);
-			return received;
 		}
 
 		public static GameObject Find (string name)
@@ -124,8 +108,5 @@ namespace UnityEngine
 			}
 			return EngineHost.AllGameObjects ().FirstOrDefault (g => g.name == name && g.activeInHierarchy);
 		}
-		public static GameObject FindWithTag (string tag) { return FindGameObjectWithTag (tag); }
-		public static GameObject FindGameObjectWithTag (string tag) { return FindGameObjectsWithTag (tag).FirstOrDefault (); }
-		public static GameObject[] FindGameObjectsWithTag (string tag) { return EngineHost.AllGameObjects ().Where (g => g.tag == tag && g.activeInHierarchy).ToArray (); }
 	}
 }

@@ -11,13 +11,9 @@ namespace UnityEngine
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float> ();
 
 		public static Vector3 mousePosition { get; set; }
-		public static int touchCount { get { return 0; } }
-		public static bool multiTouchEnabled { get; set; }
-		public static bool anyKey { get { return frame.Count > 0 || mouseFrame[0] || mouseFrame[1] || mouseFrame[2]; } }
 
 		// ---- host side ----
 		public static void SetMouseButton (int button, bool down) { mouse[button] = down; }
-		public static void SetKey (KeyCode key, bool down) { if (down) held.Add (key.ToString ()); else held.Remove (key.ToString ()); }
 		/// <summary>Holds a key down for the next frame only.</summary>
 		public static void PressKey (KeyCode key) { pressedOnce.Add (key.ToString ()); }
 		public static void SetButton (string buttonName, bool down) { if (down) held.Add ("button:" + buttonName); else held.Remove ("button:" + buttonName); }
@@ -43,12 +39,9 @@ namespace UnityEngine
 		public static bool GetMouseButton (int button) { return mouseFrame[button]; }
 		public static bool GetMouseButtonDown (int button) { return mouseFrame[button] && !mouseFramePrev[button]; }
 		public static bool GetMouseButtonUp (int button) { return !mouseFrame[button] && mouseFramePrev[button]; }
-		public static bool GetKey (KeyCode key) { return frame.Contains (key.ToString ()); }
 		public static bool GetKeyDown (KeyCode key) { return frame.Contains (key.ToString ()) && !framePrev.Contains (key.ToString ()); }
-		public static bool GetKeyUp (KeyCode key) { return !frame.Contains (key.ToString ()) && framePrev.Contains (key.ToString ()); }
 		public static bool GetButton (string buttonName) { return frame.Contains ("button:" + buttonName); }
 		public static bool GetButtonDown (string buttonName) { return GetButton (buttonName) && !framePrev.Contains ("button:" + buttonName); }
-		public static bool GetButtonUp (string buttonName) { return !GetButton (buttonName) && framePrev.Contains ("button:" + buttonName); }
 		public static float GetAxis (string axisName) { return axes.TryGetValue (axisName, out float v) ? v : 0f; }
 		public static float GetAxisRaw (string axisName) { return GetAxis (axisName); }
 	}

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.MonoBehaviour: coroutines, Invoke and InvokeRepeating on the engine stand-in's frame loop.
+// Stand-in for UnityEngine.MonoBehaviour: coroutines and Invoke on the engine stand-in's frame loop.
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
@@ -14,11 +14,7 @@ namespace UnityEngine
 		{
 			public string method;
 			public float time;
-			public float repeat = -1f;
 		}
-
-		public bool useGUILayout { get; set; } = true;
-		public static void print (object message) { Debug.Log (message); }
 
 		public Coroutine StartCoroutine (IEnumerator routine)
 		{
@@ -42,19 +38,12 @@ namespace UnityEngine
 			if (co != null) co.methodName = methodName;
 			return co;
 		}
-		public void StopCoroutine (IEnumerator routine) { foreach (var co in coroutines.ToArray ()) if (co.root == routine) co.Stop (); }
-		public void StopCoroutine (Coroutine routine) { if (routine != null) routine.Stop (); }
 		public void StopCoroutine (string methodName) { foreach (var co in coroutines.ToArray ()) if (co.methodName == methodName) co.Stop (); }
 		public void StopAllCoroutines () { foreach (var co in coroutines.ToArray ()) co.Stop (); }
 
 		public void Invoke (string methodName, float time) { invokes.Add (new InvokeEntry { method = methodName, time = Time.time + time }); }
-		public void InvokeRepeating (string methodName, float time, float repeatRate)
-		{
-			invokes.Add (new InvokeEntry { method = methodName, time = Time.time + time, repeat = repeatRate });
-		}
 		public void CancelInvoke () { invokes.Clear (); }
 		public void CancelInvoke (string methodName) { invokes.RemoveAll (i => i.method == methodName); }
-		public bool IsInvoking () { return invokes.Count > 0; }
 		public bool IsInvoking (string methodName) { return invokes.Exists (i => i.method == methodName); }
 	}
 
@@ -79,7 +68,6 @@ namespace UnityEngine
 			case null: return !endOfFrame;
 			case WaitForEndOfFrame _: return endOfFrame;
 			case WaitForSeconds w: return !endOfFrame && Time.time >= w.until;
-			case WaitForSecondsRealtime r: return !endOfFrame && Time.realtimeSinceStartup >= r.until;
 			case Coroutine c: return !endOfFrame && c.finished;
 			case AsyncOperation op: return !endOfFrame && op.isDone;
 			case CustomYieldInstruction y: return !endOfFrame && !y.keepWaiting;
@@ -99,7 +87,6 @@ namespace UnityEngine
 				object current = top.Current;
 				if (current is IEnumerator nested) { stack.Push (nested); continue; }
 				if (current is WaitForSeconds w) w.until = Time.time + w.seconds;
-				if (current is WaitForSecondsRealtime r) r.until = Time.realtimeSinceStartup + r.seconds;
 				waitingFor = current;
 				return;
 			}
@@ -109,18 +96,11 @@ namespace UnityEngine
 
 	public class YieldInstruction { }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 	public sealed class WaitForSeconds : YieldInstruction
 	{
 		internal readonly float seconds;
 		internal float until;
 		public WaitForSeconds (float seconds) { this.seconds = seconds; }
-	}
-	public sealed class WaitForSecondsRealtime : YieldInstruction
-	{
-		internal readonly float seconds;
-		internal float until;
-		public WaitForSecondsRealtime (float time) { seconds = time; }
 	}
 	public abstract class CustomYieldInstruction : IEnumerator
 	{
@@ -136,6 +116,5 @@ namespace UnityEngine
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
 		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
 	}
 }

@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Object: names, Unity's fake null for destroyed objects, Destroy, Instantiate and finds.
-using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -14,7 +12,6 @@ namespace UnityEngine
 		string objectName = "";
 
 		public virtual string name { get { return objectName; } set { objectName = value ?? ""; } }
-		public int GetInstanceID () { return instanceId; }
 
 		static bool IsNull (Object o) { return ReferenceEquals (o, null) || o.destroyed; }
 		public static bool operator == (Object a, Object b)
@@ -51,21 +48,9 @@ namespace UnityEngine
 			if (go != null) go.transform.root.gameObject.keepOnLoad = true;
 		}
 
-		public static T Instantiate<T> (T original) where T : Object { return (T)EngineHost.Clone (original, null, false); }
-		public static T Instantiate<T> (T original, Transform parent) where T : Object { return Instantiate (original, parent, false); }
-		public static T Instantiate<T> (T original, Transform parent, bool worldPositionStays) where T : Object { return (T)EngineHost.Clone (original, parent, worldPositionStays); }
-		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object { return Instantiate (original, position, rotation, null); }
-		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-		{
-			T clone = (T)EngineHost.Clone (original, parent, true, true, position, rotation);
-			return clone;
-		}
-		public static Object Instantiate (Object original) { return EngineHost.Clone (original, null, false); }
-		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) { return EngineHost.Clone (original, null, true, true, position, rotation); }
+		public static T Instantiate<T> (T original) where T : Object { return (T)EngineHost.Clone (original); }
 
 		public static T FindObjectOfType<T> () where T : Object { return FindObjectsOfType<T> ().FirstOrDefault (); }
 		public static T[] FindObjectsOfType<T> () where T : Object { return EngineHost.FindActive (typeof (T)).Cast<T> ().ToArray (); }
-		public static Object FindObjectOfType (Type type) { return EngineHost.FindActive (type).FirstOrDefault (); }
-		public static Object[] FindObjectsOfType (Type type) { return EngineHost.FindActive (type).ToArray (); }
 	}
 }

@@ -9,8 +9,6 @@ namespace UnityEngine
 	{
 		public static string Root { get; set; } = Path.Combine (AppContext.BaseDirectory, "Resources");
 
-		public static Object Load (string path) { return Load (path, typeof (Object)); }
-		public static T Load<T> (string path) where T : Object { return Load (path, typeof (T)) as T; }
 		public static Object Load (string path, Type type)
 		{
 			string basePath = Path.Combine (Root, path);
@@ -28,8 +26,6 @@ namespace UnityEngine
 			return null;
 		}
 		public static T[] FindObjectsOfTypeAll<T> () where T : Object { return EngineHost.FindAll (typeof (T)).Cast<T> ().ToArray (); }
-		public static AsyncOperation UnloadUnusedAssets () { return new AsyncOperation { isDone = true, progress = 1f }; }
-		public static void UnloadAsset (Object asset) { }
 	}
 
 	// Stand-in for UnityEngine.TextAsset: a text or binary file loaded through Resources.
@@ -38,14 +34,6 @@ namespace UnityEngine
 		readonly byte[] data;
 		public TextAsset () : this (new byte[0]) { }
 		public TextAsset (byte[] data) { this.data = data; }
-		public TextAsset (string text) : this (System.Text.Encoding.UTF8.GetBytes (text)) { }
 		public string text { get { return System.Text.Encoding.UTF8.GetString (data).TrimStart ('\uFEFF'); } }
-		public byte[] bytes { get { return data; } }
-	}
-
-	// Stand-in for UnityEngine.ScriptableObject: a data asset.
-	public class ScriptableObject : Object
-	{
-		public static T CreateInstance<T> () where T : ScriptableObject { return (T)Activator.CreateInstance (typeof (T), true); }
 	}
 }

@@ -29,19 +29,14 @@ namespace UnityEngine
 			get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
 			set { localRotation = parentTransform == null ? value : Quaternion.Inverse (parentTransform.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler (value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler (value); } }
 		public Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale (parentTransform.lossyScale, localScale); } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint (Vector3 p)
 		{
 			Vector3 inParent = localPosition + localRotation * Vector3.Scale (localScale, p);
 			return parentTransform == null ? inParent : parentTransform.TransformPoint (inParent);
 		}
-		public Vector3 TransformPoint (float x, float y, float z) { return TransformPoint (new Vector3 (x, y, z)); }
 		public Vector3 InverseTransformPoint (Vector3 p)
 		{
 			Vector3 inParent = parentTransform == null ? p : parentTransform.InverseTransformPoint (p);
@@ -49,22 +44,6 @@ namespace UnityEngine
 			return new Vector3 (Div (v.x, localScale.x), Div (v.y, localScale.y), Div (v.z, localScale.z));
 		}
 		static float Div (float a, float b) { return b == 0f ? 0f : a / b; }
-		public Vector3 TransformDirection (Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection (Vector3 d) { return Quaternion.Inverse (rotation) * d; }
-
-		public void Translate (Vector3 translation) { Translate (translation, Space.Self); }
-		public void Translate (Vector3 translation, Space relativeTo)
-		{
-			position += relativeTo == Space.Self ? TransformDirection (translation) : translation;
-		}
-		public void Translate (float x, float y, float z) { Translate (new Vector3 (x, y, z)); }
-		public void Rotate (Vector3 eulers) { Rotate (eulers, Space.Self); }
-		public void Rotate (Vector3 eulers, Space relativeTo)
-		{
-			if (relativeTo == Space.Self) localRotation = localRotation * Quaternion.Euler (eulers);
-			else rotation = Quaternion.Euler (eulers) * rotation;
-		}
-		public void Rotate (float x, float y, float z) { Rotate (new Vector3 (x, y, z)); }
 
 		public void SetParent (Transform p) { SetParent (p, true); }
 		public void SetParent (Transform p, bool worldPositionStays)
@@ -92,18 +71,6 @@ namespace UnityEngine
 			if (parentTransform != null) parentTransform.children.Remove (this);
 			parentTransform = null;
 		}
-		public bool IsChildOf (Transform p) { for (Transform t = this; t != null; t = t.parentTransform) if (t == p) return true; return false; }
-		public int GetSiblingIndex () { return parentTransform == null ? 0 : parentTransform.children.IndexOf (this); }
-		public void SetSiblingIndex (int index)
-		{
-			if (parentTransform == null) return;
-			var list = parentTransform.children;
-			list.Remove (this);
-			list.Insert (Mathf.Clamp (index, 0, list.Count), this);
-		}
-		public void SetAsFirstSibling () { SetSiblingIndex (0); }
-		public void SetAsLastSibling () { SetSiblingIndex (int.MaxValue); }
-		public void DetachChildren () { foreach (Transform c in children.ToArray ()) c.SetParent (null); }
 
 		public Transform Find (string path)
 		{
@@ -116,6 +83,5 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild (string path) { return Find (path); }
 	}
 }

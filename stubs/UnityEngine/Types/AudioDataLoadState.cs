@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.AudioDataLoadState: whether a clip's sample data is loaded.
 namespace UnityEngine
 {
-	public enum AudioDataLoadState { Unloaded = 0, Loading = 1, Loaded = 2, Failed = 3 }
+	public enum AudioDataLoadState { Unloaded = 0, Loaded = 2 }
 }
