@@ -13,12 +13,12 @@ namespace Game.Tests
 	public class ExampleScriptsTests : IDisposable
 	{
 		readonly List<GameObject> made = new List<GameObject> ();
+		readonly GameObject level = Play.NewLevel ();
 		readonly InvDatabase db;
 		readonly InvBaseItem sword, shield;
 
 		public ExampleScriptsTests ()
 		{
-			Play.Boot ();
 			db = Node ("Db").AddComponent<InvDatabase> ();
 			sword = new InvBaseItem { id16 = 0, name = "Sword", slot = InvBaseItem.Slot.Weapon, minItemLevel = 3, maxItemLevel = 3 };
 			shield = new InvBaseItem { id16 = 1, name = "Shield", slot = InvBaseItem.Slot.Shield };
@@ -28,12 +28,14 @@ namespace Game.Tests
 		public void Dispose ()
 		{
 			foreach (GameObject go in made) Object.Destroy (go);
+			EgoManager.Current.GotoMainScene ();
 			Play.Frames ();
 		}
 
 		GameObject Node (string name, float x = 0)
 		{
 			GameObject go = new GameObject (name);
+			go.transform.parent = level.transform;
 			go.transform.position = new Vector3 (x, 0, 0);
 			made.Add (go);
 			return go;
