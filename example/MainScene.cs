@@ -70,8 +70,7 @@ public static class MainScene
 		objects.blurEffect.enabled = false;
 		objects.mainControl = Child<SceneControll> (modules, "BackToMain");
 		objects.mainControl.sceneName = ScreenName.Menu;
-		GameObject effect = FullScreen (ui, "SceneSwitchEffect", 90, 0f);
-		objects.sceneSwitchEffect = effect.AddComponent<SceneSwitchEffect> ();
+		objects.sceneSwitchEffect = Child<SceneSwitchEffect> (ui, "SceneSwitchEffect");
 		objects.defaultFontData.uiFont = Child<UIFont> (modules, "FontDefault");
 		objects.otherFontDatas = new[] { new ObjectControl.FontData { languageId = LanguageId.Chinese, uiFont = Child<UIFont> (modules, "FontChinese") } };
 		Fill (objects);
@@ -113,17 +112,6 @@ public static class MainScene
 		GameObject go = EngineHost.CreatePrefab (name);
 		go.layer = UILayer;
 		Fill (go.AddComponent<T> ());
-		return go;
-	}
-
-	static GameObject FullScreen (Transform parent, string name, int panelDepth, float alpha)
-	{
-		GameObject go = Child (parent, name);
-		go.AddComponent<UIPanel> ().depth = panelDepth;
-		UISprite sprite = go.AddComponent<UISprite> ();
-		sprite.width = 1920;
-		sprite.height = 1080;
-		sprite.color = new Color (0f, 0f, 0f, alpha);
 		return go;
 	}
 
