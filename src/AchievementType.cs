@@ -1,4 +1,4 @@
-// How an achievement is listed: the type column of Config/achievement, a number (0 normal, 1 hidden).
+// How an achievement is listed: the type column of Config/achievement, as a number.
 public enum AchievementType
 {
 }
