@@ -1,7 +1,7 @@
 /*
  * Forwards finger input from this drag area to GameF0A as world positions. Drag-begin and
  * drag-move positions are first clamped into the area's rect, while drag-end and press positions
- * are passed on unclamped.
+ * are passed on unclamped. Presses, like drags, are ignored while !ControlEnable.
  */
 using UnityEngine;
 
@@ -34,7 +34,7 @@ public class DragAreaF0A : EgoDragArea
     protected override void OnPress(bool isPressed)
     {
         base.OnPress(isPressed);
-        if (isPressed)
+        if (isPressed && ControlEnable)
         {
             // Press events carry no finger position, so the last NGUI event position is used
             // instead.

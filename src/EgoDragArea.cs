@@ -3,7 +3,8 @@
  * object under the drag's start; the area keeps that finger and follows it through FingerGestures'
  * drag-move and drag-end events until the finger lifts. Begin and move are ignored while
  * !ControlEnable, but a drag already begun always gets its end. OnPress is NGUI's press message,
- * left for subclasses. RestricInRect clamps a world position into the area's 2D collider bounds.
+ * left for subclasses, which ignore it while !ControlEnable as well. RestricInRect clamps a world
+ * position into the area's 2D collider bounds.
  */
 using UnityEngine;
 

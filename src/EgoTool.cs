@@ -1,7 +1,7 @@
 /*
  * Static helpers shared by the game's scripts: spawning and clearing children, turning triggers and
  * replaying tweens, the music volume (kept in the save data as "Music"), conversions between the
- * screen, the world camera and the NGUI camera, picks of 2D and NGUI colliders under a finger,
+ * screen, the world camera and the NGUI camera, picks of 2D, 3D and NGUI colliders under a finger,
  * angle and curve maths, seeded random numbers, screenshots and a few platform calls. World units
  * are 100 design pixels, so a camera of orthographic size 5.4 shows 1080 pixels.
  */
@@ -195,7 +195,7 @@ public static class EgoTool
 	}
 
 	/// <summary>
-	/// The first 2D collider's object under the finger, or null; see GetPicksByFinger.
+	/// The first collider's object under the finger, or null; see GetPicksByFinger.
 	/// </summary>
 	public static GameObject GetPickByFinger(Vector2 fingerPos, LayerMask layer, bool throughUI)
 	{
@@ -204,8 +204,9 @@ public static class EgoTool
 	}
 
 	/// <summary>
-	/// Objects of the 2D colliders in layer under the finger on the main camera. Unless throughUI is
-	/// set, an NGUI collider under the finger hides them and the list is empty.
+	/// Objects of the 2D colliders in layer under the finger on the main camera, then those of the 3D
+	/// colliders, nearest first and each object once. Unless throughUI is set, an NGUI collider under
+	/// the finger hides them and the list is empty.
 	/// </summary>
 	public static List<GameObject> GetPicksByFinger(Vector2 fingerPos, LayerMask layer, bool throughUI)
 	{
@@ -218,6 +219,15 @@ public static class EgoTool
 		foreach (Collider2D coll in colls)
 		{
 			list.Add(coll.gameObject);
+		}
+		RaycastHit[] hits = Physics.RaycastAll(Camera.main.ScreenPointToRay(fingerPos), Mathf.Infinity, layer);
+		System.Array.Sort(hits, (a, b) => a.distance.CompareTo(b.distance));
+		foreach (RaycastHit hit in hits)
+		{
+			if (!list.Contains(hit.collider.gameObject))
+			{
+				list.Add(hit.collider.gameObject);
+			}
 		}
 		return list;
 	}

@@ -59,6 +59,7 @@ public class PropControl : BasePropAreaControl {
 	{
 		base.OnUnUsedSuccess (pid);
 		propResource.Collected (false);
+		ShowByIndex (-1);
 	}
 
 	void ShowByIndex(int index)

@@ -1,4 +1,5 @@
-// Stand-in for FingerGestures' global finger events: the host's mouse (button 0) is finger 0, read each frame on EngineHost.BeforeUpdate.
+// Stand-in for FingerGestures' global finger events: the host's mouse (button 0) is finger 0, read each frame on EngineHost.AfterUpdate,
+// after the frame's Update, so that NGUI's press and click for the same touch come first.
 using UnityEngine;
 
 public static class FingerGestures
@@ -59,7 +60,7 @@ public static class FingerGestures
 
 	static Ticker ticker;
 
-	// The finger is read on EngineHost.BeforeUpdate by a hidden object made at the first subscription
+	// The finger is read on EngineHost.AfterUpdate by a hidden object made at the first subscription
 	// of a world (EngineHost.Reset destroys it and clears the event; the next subscriber makes a new one).
 	sealed class Ticker : MonoBehaviour
 	{
@@ -67,12 +68,12 @@ public static class FingerGestures
 		{
 			isDown = false;
 			lastTapTime = float.MinValue;
-			EngineHost.BeforeUpdate += UpdateFinger;
+			EngineHost.AfterUpdate += UpdateFinger;
 		}
 
 		void OnDisable ()
 		{
-			EngineHost.BeforeUpdate -= UpdateFinger;
+			EngineHost.AfterUpdate -= UpdateFinger;
 		}
 	}
 

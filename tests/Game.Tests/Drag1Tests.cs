@@ -284,6 +284,10 @@ namespace Game.Tests
 			Assert.True (grid.GetSelctItem (2, 0).IsFull && grid.GetSelctItem (2, 0).lightItem.activeSelf);
 			Assert.Equal (1, unlocks ());
 			Assert.False (game.dragArea.ControlEnable);
+
+			// Solved, a press on a covered cell no longer cuts the path back.
+			Play.Tap (Play.ScreenOf (Drag1Scene.Cell (0)));
+			Assert.True (grid.GetSelctItem (2, 0).IsFull);
 		}
 
 		[Fact]

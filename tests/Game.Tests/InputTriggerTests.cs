@@ -73,7 +73,8 @@ namespace Game.Tests
 		public void A_finger_tap_swaps_an_EgoButton_and_fires_its_chain_and_moves_taps_and_long_presses_the_toolbox ()
 		{
 			NewLevel ();
-			GameObject go = Node ("Button", 2, 1, true);
+			// Only the BoxCollider that EgoButton requires.
+			GameObject go = Node ("Button", 2, 1);
 			EgoButton button = go.AddComponent<EgoButton> ();
 			button.normal = NewSprite ();
 			button.down = NewSprite ();

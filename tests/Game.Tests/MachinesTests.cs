@@ -104,6 +104,19 @@ namespace Game.Tests
 			Play.Tap (slot.gameObject);
 		}
 
+		/// <summary>A player's choice in the HUD prop bar: browse right until a tap on the bar selects the prop.</summary>
+		static void Choose (PropId prop)
+		{
+			for (int i = 0; i < 10 && UserData.SelectedProp != prop; i++) {
+				if (i > 0)
+					Host.Click ("PropRightBtn");
+				Host.Click ("PropBg");
+				if (UserData.SelectedProp != prop && UserData.SelectedProp != PropId.PROP_NONE)
+					Host.Click ("PropBg");
+			}
+			Assert.Equal (prop, UserData.SelectedProp);
+		}
+
 		[Fact]
 		public void GameP0A_TheRightPropsInTheSlotsUnlock ()
 		{
@@ -112,14 +125,18 @@ namespace Game.Tests
 			UserData.AddProp (PropId.Pencil);
 			using var unlocks = new Unlocks ();
 
-			Place (PropId.Match, game.propControls[0]);
+			// Chosen in the prop bar, placed by a tap on the slot under its take-back area.
+			Choose (PropId.Match);
+			Play.Tap (game.propControls[0].gameObject);
 			Assert.Equal (PropId.Match, game.propControls[0].CurrentPropId);
 			Assert.True (game.propControls[0].matchTargets[0].activeSelf);
 			Assert.False (UserData.HasProp (PropId.Match));
 			Assert.False (UserData.GameIsUnLock (GameId.P0AGame));
 
-			Place (PropId.Pencil, game.propControls[1]);
+			Choose (PropId.Pencil);
+			Play.Tap (game.propControls[1].gameObject);
 			Assert.Equal (1, unlocks.Of (GameId.P0AGame));
+			Assert.True (UserData.GameIsUnLock (GameId.P0AGame));
 			Assert.False (game.propControls[0].clickArea.activeSelf);
 
 			// Built again, the slots show their props and stay locked.
@@ -149,6 +166,7 @@ namespace Game.Tests
 			Play.Click (game.propControls[0].clickArea);
 			Assert.True (UserData.HasProp (PropId.Pencil));
 			Assert.Equal (PropId.PROP_NONE, game.propControls[0].CurrentPropId);
+			Assert.False (game.propControls[0].matchTargets[1].activeSelf);
 			Assert.False (UserData.GameIsUnLock (GameId.PencilUse));
 			Assert.False (UserData.GameIsUnLock (GameId.F4Game));
 		}
