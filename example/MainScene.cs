@@ -53,8 +53,12 @@ public static class MainScene
 		Transform modules = Child (rt, "Modules").transform;
 		Child<GuideManager> (modules, "GuideManager");
 		AudioSystem audio = Child<AudioSystem> (modules, "AudioSystem");
-		foreach (AudioId id in Enum.GetValues (typeof (AudioId)))
-			if (id != AudioId.None) audio.audioParams.Add (new AudioParam { name = id.ToString () });
+		// A parameter and a blank placeholder clip (no art here) for each id, at the index AudioSystem reads it by.
+		foreach (AudioId id in Enum.GetValues (typeof (AudioId))) {
+			if (id == AudioId.None) continue;
+			audio.audioParams.Add (new AudioParam { name = id.ToString () });
+			audio.audios.Add (new AudioClip (id.ToString (), 1f));
+		}
 
 		ObjectControl objects = Child<ObjectControl> (modules, "ObjectControl");
 		objects.uiCamera = uiCamera;
@@ -78,6 +82,7 @@ public static class MainScene
 		LevelControl levels = Child<LevelControl> (modules, "LevelControl");
 		levels.waveSource = Child<AudioSource> (modules, "WaveAudio");
 		levels.waveSource.loop = true;
+		levels.waveSource.clip = new AudioClip ("Waves", 1f);
 		return new EgoModule[] { objects, levels };
 	}
 

@@ -398,6 +398,8 @@ public static class EgoTool
 
 	public static void Quit()
 	{
+		// Saves are written at most once per few seconds; the pending one is written before the player goes.
+		DataManager.SaveNow();
 		Application.Quit();
 	}
 

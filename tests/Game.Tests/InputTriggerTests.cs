@@ -18,7 +18,6 @@ namespace Game.Tests
 		public void Dispose ()
 		{
 			UserData.DeleteGameData ();
-			AudioSystem.Instance.audios.Clear ();
 			if (GUIControl.currentScene != ScreenName.Menu) EgoManager.Current.GotoMainScene ();
 			Play.Frames (3);
 		}
@@ -56,12 +55,7 @@ namespace Game.Tests
 			return false;
 		}
 
-		static AudioClip Clip (AudioId id)
-		{
-			List<AudioClip> audios = AudioSystem.Instance.audios;
-			while (audios.Count <= (int)id) audios.Add (null);
-			return audios[(int)id] = new AudioClip (id.ToString (), 5f);
-		}
+		static AudioClip Clip (AudioId id) { return AudioSystem.Instance.GetAudio (id); }
 
 		static void Near (float expected, float actual) { Assert.InRange (actual, expected - 0.25f, expected + 0.25f); }
 

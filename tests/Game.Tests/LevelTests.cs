@@ -33,15 +33,6 @@ namespace Game.Tests
 			for (int i = 0; i < 60 && EgoManager.Current.CurrentLevel != level; i++) Play.Frames ();
 		}
 
-		/// <summary>The game's AudioSystem holding a clip for each AudioId while the action runs.</summary>
-		static void WithClips (Action action)
-		{
-			List<AudioClip> audios = AudioSystem.Instance.audios;
-			AudioSystem.Instance.audios = new List<AudioClip> ();
-			foreach (AudioId id in Enum.GetValues (typeof (AudioId))) if (id != AudioId.None) AudioSystem.Instance.audios.Add (new AudioClip (id.ToString (), 1f));
-			try { action (); } finally { AudioSystem.Instance.audios = audios; }
-		}
-
 		static float FadeAlpha { get { return EgoManager.Current.uiParent.Find ("CameraFade").GetComponent<UIWidget> ().alpha; } }
 
 		// ---- 1 level change ----
@@ -135,10 +126,10 @@ namespace Game.Tests
 		// ---- 2 music ----
 
 		[Fact]
-		public void The_music_follows_the_screen_and_the_level_kind_with_waves_and_mutes () => WithClips (() => {
+		public void The_music_follows_the_screen_and_the_level_kind_with_waves_and_mutes ()
+		{
 			AudioSource bgm = EgoManager.Current.bgmSource, waves = LevelControl.instance.waveSource;
 			float volume = EgoTool.musicVolume;
-			waves.clip = new AudioClip ("Waves", 10f);
 			EngineHost.RegisterScene ("LevelW1", () => Make<WaveAudioControl> (null, "Waves").volumeFix = 0.5f);
 			try {
 				EgoTool.musicVolume = 0.8f;
@@ -170,9 +161,8 @@ namespace Game.Tests
 				Assert.False (waves.isPlaying);
 			} finally {
 				EgoTool.musicVolume = volume;
-				waves.clip = null;
 			}
-		});
+		}
 
 		[Fact]
 		public void The_example_s_menu_starts_a_new_game_in_the_teaching_level ()
@@ -457,7 +447,8 @@ namespace Game.Tests
 		// ---- 6 audio ----
 
 		[Fact]
-		public void Sounds_play_by_id_through_a_pool_at_the_sound_volume_and_idle_clips_are_freed () => WithClips (() => {
+		public void Sounds_play_by_id_through_a_pool_at_the_sound_volume_and_idle_clips_are_freed ()
+		{
 			AudioSystem audio = AudioSystem.Instance;
 			AudioParam param = audio.audioParams[(int)AudioId.SceneSwitch];
 			float sound = NGUITools.soundVolume;
@@ -491,7 +482,7 @@ namespace Game.Tests
 				param.volume = 1f;
 				audio.gcFrameRate = gc;
 			}
-		});
+		}
 
 		// ---- 7 camera and screen fitting ----
 

@@ -150,8 +150,8 @@ namespace Game.Tests
 		public void Volumes_are_kept_across_a_restart_confirming_exit_quits_and_the_failed_signature_check_does_not_stop_the_boot ()
 		{
 			string data = Path.Combine (Path.GetTempPath (), "game-menu-" + Guid.NewGuid ().ToString ("N"));
-			// Option screen sliders at UI (0, 250) and (0, 130): screen y 790 and 670.
-			string first = Play.RunExample (data, "click OptionBtn\ndrag 960 790 500 790\ndrag 960 670 1400 670\nwait 6\nkey Escape\nkey Escape\nclick AlertConfirmBtn\nscreens\nquit\n");
+			// Option screen sliders at UI (0, 250) and (0, 130): screen y 790 and 670; the exit follows at once, within the 5 s between saves.
+			string first = Play.RunExample (data, "click OptionBtn\ndrag 960 790 500 790\ndrag 960 670 1400 670\nkey Escape\nkey Escape\nclick AlertConfirmBtn\nscreens\nquit\n");
 			Assert.Contains ("CheckSignature:[True]  ==platform:[]", first);
 			Assert.Contains ("AndroidJavaClass is only supported on Android", first);
 			Assert.Contains ("booted at", first);
