@@ -14,18 +14,26 @@ public static class Host
 	/// <summary>Frames over which a drag moves from its start to its end.</summary>
 	public const int DragFrames = 10;
 
-	public const string Usage = "commands: click NAME | tap X Y | drag X1 Y1 X2 Y2 | key NAME | wait SECONDS | screens | quit";
+	public const string Usage = "commands: click NAME | tap X Y | drag X1 Y1 X2 Y2 | key NAME | wait SECONDS | tester | gui TEXT | screens | quit";
 
-	/// <summary>A fresh world with the game's scenes; loads the first one and runs frames until the main scene shows its first screen after the login.</summary>
-	public static void Boot (string persistentDataPath)
+	/// <summary>A fresh world with the game's scenes; loads the first one and runs frames until the main scene shows its first screen after the login.
+	/// With testScene, as a tester build: the SDK test scene comes first and shows; its StartGame loads scene 1, the game's own boot.</summary>
+	public static void Boot (string persistentDataPath, bool testScene = false)
 	{
 		UnityEngine.Screen.SetResolution (1920, 1080, true);
 		EngineHost.Reset (persistentDataPath);
+		if (testScene) Register ("TestScene", LogoScenes.BuildTestScene);
 		Register ("Logo_fenvebex", LogoScenes.BuildPublisherLogo);
 		Register ("Logo", LogoScenes.BuildStudioLogo);
 		Register ("MainScene", MainScene.Build);
 		Console.WriteLine ("[host] persistentDataPath: " + Application.persistentDataPath);
 		Trace ();
+		if (testScene) {
+			Application.LoadLevel ("TestScene");
+			EngineHost.Step (SettleFrames);
+			Console.WriteLine ("[host] tester scene: " + Screens ());
+			return;
+		}
 		Application.LoadLevel ("Logo_fenvebex");
 		while (!Booted && Time.time < MaxBootSeconds && !EngineHost.QuitRequested) EngineHost.Step ();
 		Console.WriteLine ("[host] booted at " + Time.time.ToString ("0.0", CultureInfo.InvariantCulture) + " s: " + Screens ());
@@ -85,6 +93,8 @@ public static class Host
 			case "drag": Drag (new Vector2 (F (a[1]), F (a[2])), new Vector2 (F (a[3]), F (a[4]))); break;
 			case "key": Key ((KeyCode)Enum.Parse (typeof (KeyCode), a[1], true)); break;
 			case "wait": EngineHost.RunFor (F (a[1])); break;
+			case "tester": TestGUI.Init (); break;
+			case "gui": Gui (command.Trim ().Substring (a[0].Length).Trim ()); break;
 			case "screens": Console.WriteLine (Screens ()); break;
 			case "quit": return false;
 			default: Console.WriteLine ("[host] unknown command '" + a[0] + "'; " + Usage); break;
@@ -98,9 +108,18 @@ public static class Host
 
 	static float F (string s) { return float.Parse (s, CultureInfo.InvariantCulture); }
 
+	/// <summary>The UI scene and window, the engine scene and the IMGUI texts drawn in the last frame.</summary>
 	public static string Screens ()
 	{
-		return "scene: " + GUIControl.currentScene + ", window: " + GUIControl.currentWindow + ", engine scene: " + EngineHost.LoadedScene;
+		return "scene: " + GUIControl.currentScene + ", window: " + GUIControl.currentWindow + ", engine scene: " + EngineHost.LoadedScene
+			+ (GUI.DrawnLabels.Count > 0 ? ", gui: " + string.Join (" | ", GUI.DrawnLabels) : "");
+	}
+
+	/// <summary>Presses the IMGUI button or toggle with this text in the next frame, if the last frame drew it.</summary>
+	public static void Gui (string text)
+	{
+		if (GUI.DrawnLabels.Contains (text)) GUI.PressButton (text);
+		else Console.WriteLine ("[host] no IMGUI control '" + text + "' drawn");
 	}
 
 	/// <summary>NGUI press and click on the named active object: the mouse goes to its collider's centre as its camera sees it.</summary>

@@ -1,4 +1,5 @@
-// The scenes shown before the game: the publisher's logo ("Logo_fenvebex") and the studio's animated logo ("Logo").
+// The scenes shown before the game: the publisher's logo ("Logo_fenvebex"), the studio's animated logo ("Logo")
+// and, in a tester build, the SDK test scene ("TestScene").
 using Spine.Unity;
 using UnityEngine;
 using static Placeholders;
@@ -29,6 +30,18 @@ public static class LogoScenes
 		logo.skAnimTrigger = trigger;
 		logo.cameraFade = Fade (ui);
 		Activate (roots);
+	}
+
+	/// <summary>A tester build's first scene: a camera and the SDK test scene with the shop's products and two price rates.</summary>
+	public static void BuildTestScene ()
+	{
+		GameObject cam = Root ("Main Camera");
+		MainCamera (cam);
+		GameObject root = Root ("TestScene");
+		TestScene test = root.AddComponent<TestScene> ();
+		test.productIds = MainScene.ProductIds;
+		test.priceRates = new[] { 1f, 0.5f };
+		Activate (new[] { cam, root });
 	}
 
 	/// <summary>A main camera and an NGUI root with its camera, as inactive roots until the scene is wired.</summary>

@@ -9,6 +9,9 @@ using static Placeholders;
 
 public static class MainScene
 {
+	/// <summary>The ids of the product table (src/Resources/Config/product.txt).</summary>
+	internal static readonly string[] ProductIds = { "1001", "1002", "1003", "1004" };
+
 	public static void Build ()
 	{
 		GameObject root = Root ("EgoManager");
@@ -330,7 +333,7 @@ public static class MainScene
 		ShopWindow shop = Screen<ShopWindow> (ui, ScreenName.Shop, 30, out Transform c);
 		Button (c, "ShopCloseBtn", new Vector3 (800, 420, 0), shop, "BackScreen");
 		Label (c, "ShopTitle", DialogId.shopTitle, new Vector3 (0, 420, 0));
-		shop.productIds = new[] { "1001", "1002", "1003", "1004" };
+		shop.productIds = ProductIds;
 		shop.itemContent = Child (c, "ShopItems");
 		shop.grid = Child<UIGrid> (shop.itemContent.transform, "ShopGrid", new Vector3 (-600, 0, 0));
 		shop.grid.cellWidth = 400;

@@ -5,11 +5,15 @@ using UnityEngine;
 
 public static class Program
 {
+	/// <summary>Starts as a tester build: the SDK test scene first.</summary>
+	public const string TestSceneOption = "--test-scene";
+
 	public static void Main (string[] args)
 	{
-		string dataPath = args.Length > 0 ? args[0]
-			: Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.UserProfile), ".game-data");
-		Host.Boot (dataPath);
+		bool testScene = Array.IndexOf (args, TestSceneOption) >= 0;
+		string dataPath = Array.Find (args, a => a != TestSceneOption)
+			?? Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.UserProfile), ".game-data");
+		Host.Boot (dataPath, testScene);
 		Console.WriteLine ("[host] " + Host.Usage);
 		string line;
 		while ((line = Console.ReadLine ()) != null) {

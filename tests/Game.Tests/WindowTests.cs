@@ -75,11 +75,8 @@ namespace Game.Tests
 			Press (button, seconds);
 		}
 
-		static void Gui (string button)
-		{
-			GUI.PressButton (button);
-			Play.Frames (2);
-		}
+		/// <summary>The start's "gui" command: a press on the IMGUI button or toggle with that text.</summary>
+		static void Gui (string button) { Host.Run ("gui " + button); }
 
 		static void Coins (int count) { UserData.AddCoin (count - UserData.CoinCount); }
 
@@ -331,7 +328,7 @@ namespace Game.Tests
 				new GameObject ("Game").AddComponent<BaseMiniGame> ().gameId = GameId.KnifeUse;
 			});
 			UserData.DeleteGameData ();
-			TestGUI.Init ();
+			Host.Run ("tester");
 			try {
 				Play.NewLevel ("Tools");
 				Gui ("展开");
@@ -354,7 +351,7 @@ namespace Game.Tests
 				Debug.Log ("tester line");
 				Debug.LogWarning ("tester warning");
 				Play.Frames ();
-				Assert.Contains ("tester line", GUI.DrawnLabels);
+				Assert.Contains ("tester line", Host.Screens ());
 				Gui ("All");
 				Gui ("Log");
 				Assert.DoesNotContain ("tester line", GUI.DrawnLabels);
@@ -369,28 +366,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TestScene_buttons_reach_the_SDK_stand_in ()
+		public void The_tester_start_shows_TestScene_whose_buttons_reach_the_SDK_stand_in_and_whose_StartGame_boots_the_game ()
 		{
-			var go = new GameObject ("TestScene");
-			var scene = go.AddComponent<TestScene> ();
-			scene.productIds = new[] { "1001" };
-			try {
-				Play.Frames ();
-				Gui ("<Size=30>Init</size>");
-				Assert.Contains ("<Size=20>需要内购解锁：True</size>", GUI.DrawnLabels);
-				Gui ("<Size=30>Buy 1001</size>");
-				Gui ("<Size=30>Unlock</size>");
-				Assert.Contains ("LLHIndeSDK: pay android.coin1 (Product1001), paid: False", logs);
-				Assert.Contains (logs, l => l.EndsWith ("(Unlock_App), paid: False"));
-				Gui ("<Size=30>Share</size>");
-				Play.Seconds (1);
-				string path = Application.persistentDataPath + "/Share.png";
-				Assert.True (File.Exists (path));
-				Assert.Contains ("LLHIndeSDK: ShareImage " + path, logs);
-			} finally {
-				Object.Destroy (go);
-				Object.Destroy (EgoLogOutput.instance.gameObject);
-			}
+			string data = Path.Combine (Path.GetTempPath (), "game-tester-" + Guid.NewGuid ().ToString ("N"));
+			string output = Play.RunExample (data, "gui <Size=30>Init</size>\nscreens\ngui <Size=30>Buy 1001</size>\ngui <Size=30>Unlock</size>\n"
+				+ "gui <Size=30>Share</size>\nwait 1\ngui <Size=30>StartGame</size>\nwait 20\nscreens\nquit\n", Program.TestSceneOption);
+			Assert.Contains ("engine scene: TestScene, gui: <Size=20>显示兑换码按钮：False</size> | <Size=20>需要内购解锁：True</size>", output);
+			Assert.Contains ("LLHIndeSDK: pay android.coin1 (Product1001), paid: False", output);
+			Assert.Contains ("(Unlock_App), paid: False", output);
+			Assert.Contains ("LLHIndeSDK: ShareImage " + data + "/Share.png", output);
+			Assert.True (File.Exists (Path.Combine (data, "Share.png")));
+			Assert.Contains ("scene: Menu, window: None, engine scene: MainScene", output);
 		}
 	}
 }

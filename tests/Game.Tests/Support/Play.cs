@@ -35,10 +35,10 @@ namespace Game.Tests
 			return root;
 		}
 
-		/// <summary>A run of the example in its own process (a restart of the program): the typed commands, then its output.</summary>
-		public static string RunExample (string dataDir, string commands)
+		/// <summary>A run of the example in its own process (a restart of the program), with a start option if given: the typed commands, then its output.</summary>
+		public static string RunExample (string dataDir, string commands, string option = "")
 		{
-			var info = new System.Diagnostics.ProcessStartInfo ("dotnet", "\"" + System.IO.Path.Combine (System.AppContext.BaseDirectory, "Example.dll") + "\" \"" + dataDir + "\"") {
+			var info = new System.Diagnostics.ProcessStartInfo ("dotnet", "\"" + System.IO.Path.Combine (System.AppContext.BaseDirectory, "Example.dll") + "\" \"" + dataDir + "\" " + option) {
 				RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false
 			};
 			using (var p = System.Diagnostics.Process.Start (info)) {
