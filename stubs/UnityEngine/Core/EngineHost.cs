@@ -23,7 +23,7 @@ namespace UnityEngine
 
 		/// <summary>Raised each frame after the host's input is set, before the Update callbacks.</summary>
 		public static event Action BeforeUpdate;
-		/// <summary>Raised each frame after LateUpdate (2D triggers, visibility).</summary>
+		/// <summary>Raised each frame after LateUpdate (2D triggers, visibility, FingerGestures' finger events).</summary>
 		public static event Action AfterUpdate;
 		public static bool QuitRequested { get; internal set; }
 		public static string LoadedScene { get; private set; } = "";
