@@ -2,9 +2,9 @@
  * Plays one-shot and looping sound clips through a pool of AudioSource components that all live on
  * one GameObject kept across scene loads. Instance creates the singleton and that host object on
  * first access. PlaySound takes an idle pooled source or adds a new one, unloads the clip data
- * that source held if the new clip differs, and starts playback scaled by NGUI's sound volume.
+ * that source held if the new clip differs and no other source is playing it, and starts playback scaled by NGUI's sound volume.
  * StopAllAudios and AutoGC walk the same pool, stopping every playing source or unloading the clip
- * data of idle ones.
+ * data of idle ones that no playing source shares.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -138,7 +138,8 @@ public class AudioSourceControll
 	/// </summary>
 	private void CleanMemory(AudioSource audioSource, AudioClip nextClip)
 	{
-		if (null != audioSource.clip && !audioSource.clip.Equals(nextClip))
+		if (null != audioSource.clip && !audioSource.clip.Equals(nextClip)
+			&& !audioSources.Exists(s => null != s && s.isPlaying && s.clip == audioSource.clip))
 		{
 			audioSource.clip.UnloadAudioData();
 		}

@@ -438,6 +438,7 @@ public abstract class BaseSaveData
     protected void SaveFail(string reason)
     {
         Debug.Log("SaveFail:" + reason);
+        isDirty = true;
     }
 
     protected void DataBroken(string message)

@@ -44,8 +44,11 @@ public class CaptureWindow : EgoWindow {
 	}
 
 	public void ClickDownLoadBtn() {
-		SaveImg();
-		MessageBoard.Show(DialogId.captureSuccessMsg);
+		if (string.IsNullOrEmpty(SaveImg())) {
+			MessageBoard.Show(DialogId.captureFailMsg, MessageBoard.MessageType.error);
+		} else {
+			MessageBoard.Show(DialogId.captureSuccessMsg);
+		}
 	}
 
 	#endregion

@@ -272,7 +272,7 @@ public static class ConfigManager
     public static LevelVO GetLevelConfig(string id)
     {
         LevelVO configVo = GetConfig(id, levelList);
-        if (!configVo.enable)
+        if (configVo.inited && !configVo.enable)
         {
             return default(LevelVO);
         }

@@ -69,7 +69,7 @@ public static class GUIControl
 			Debug.LogError("不能重复注册:" + name, screen);
 		}
 
-		dic.Add (name, screen);
+		dic [name] = screen;
 	}
 
 	private static void CloseScreens(Dictionary<ScreenName, EgoScreen> dic, bool init)

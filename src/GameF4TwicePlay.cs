@@ -1,7 +1,7 @@
 /*
  * Once the unlock check passes, reveals the red eye and then loops through showIndexs every delay
  * seconds. Each pass shows one item at a time and points the eye at the loop position.
- * Rescheduling stops when the component is disabled.
+ * Rescheduling stops when the component is disabled and starts again when it is enabled.
  */
 using UnityEngine;
 
@@ -62,6 +62,7 @@ public class GameF4TwicePlay : UnlockCheck
     {
         base.OnDisable();
         CancelInvoke("NextPlay");
+        isUnlocked = false;
     }
 
     void ShowItem(int lightIndex,int itemIndex)

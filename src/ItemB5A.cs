@@ -50,7 +50,8 @@ public class ItemB5A : BaseLevelItem
 
     public void ShowLight(EgoDirection dir, bool show)
     {
-        if (!HasLight)
+        // An item without light shows none, but its rays can still be hidden after a type change.
+        if (!HasLight && show)
         {
             return;
         }
@@ -63,10 +64,6 @@ public class ItemB5A : BaseLevelItem
 
     GameObject GetLight(EgoDirection dir)
     {
-        if (!HasLight)
-        {
-            return null;
-        }
         GameObject go = null;
         switch (dir)
         {

@@ -218,7 +218,7 @@ public class ItemE2A : BaseLevelItem
                 break;
         }
 
-        Vector2 cachePos = transform.position;
+        Vector3 cachePos = transform.position;
         MoveTo(pos, () =>
         {
             MoveTo(cachePos, null);

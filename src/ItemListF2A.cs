@@ -20,6 +20,7 @@ public class ItemListF2A : InstanceList
         base.ReadyCreat();
         index = 0;
         emptyCount = 0;
+        headItems.Clear();
         selectItems = new StateF2A[hCount, vCount];
     }
 

@@ -57,10 +57,9 @@ public class PropResource : ClickArea {
 	protected override void OnDisable ()
 	{
 		base.OnDisable ();
-		if (autoManager) {
-			UserData.On_PropChanged -= OnPropChanged;
-			UserData.On_UnlockGame -= onUnlockGame;
-		}
+		// Unsubscribes whatever autoManager is now, since PropControl turns it off after OnEnable.
+		UserData.On_PropChanged -= OnPropChanged;
+		UserData.On_UnlockGame -= onUnlockGame;
 	}
 
 	private void onUnlockGame (GameId gid)

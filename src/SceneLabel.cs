@@ -91,7 +91,7 @@ public class SceneLabel : BaseObject
             {
                 return text3d.text;
             }
-            return label.text;
+            return "";
         }
     }
 }

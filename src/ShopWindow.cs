@@ -75,7 +75,7 @@ public class ShopWindow : EgoWindow
 
     void UpdateShopItems(List<ShopItemData> datas)
     {
-        // With 5 rows and 3 results, rows 0–2 are filled and rows 3–4 are hidden; with 7 results,
+        // With 5 rows and 3 results, rows 0–2 are filled and shown and rows 3–4 are hidden; with 7 results,
         // only the first 5 are shown.
         int searchMinLength = datas.Count;
         searchMinLength = Mathf.Min(shopItems.Length, searchMinLength);
@@ -85,6 +85,7 @@ public class ShopWindow : EgoWindow
             var pid = data.productId;
             var formatPrice = data.formatPrice;
             var item = shopItems[i];
+            item.gameObject.SetActive(true);
             item.UpdateProperty(data);
         }
         for (int i = searchMinLength; i < shopItems.Length; i++)

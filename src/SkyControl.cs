@@ -43,7 +43,7 @@ public class SkyControl : BaseObject {
 	{
 		int minCount = isSkyline ? skylineCloudMinCount : skyCloudMinCount;
 		int maxCount = isSkyline ? skylineCloudMaxCount : skyCloudMaxCount;
-		int count = Random.Range (minCount, maxCount);
+		int count = Random.Range (minCount, maxCount + 1);
 		for (int i = 0; i < count; i++) {
 			CreateCloud (isSkyline);
 		}

@@ -59,6 +59,7 @@ public class StateB5A : BaseObject
 		upLight.ChangeType (property.upType, EgoDirection.up);
 		downLight.ChangeType (property.downType, EgoDirection.down);
 
+		lightList.Clear ();
 		AddLight(ref lightList, leftLight);
 		AddLight (ref lightList, rightLight);
 		AddLight (ref lightList, upLight);

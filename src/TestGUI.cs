@@ -121,10 +121,7 @@ public class TestGUI : BaseObject {
 				tmpPid = pa.propId;
 				// A prop whose game is already unlocked gets no button; for otherPropIds the game
 				// comes from GetMatchGameId.
-				if (UserData.GameIsUnLock (pa.gameId)) {
-					continue;
-				}
-				if (!tmpEditList.Contains (tmpPid)) {
+				if (!UserData.GameIsUnLock (pa.gameId) && !tmpEditList.Contains (tmpPid)) {
 					tmpEditList.Add (tmpPid);
 					DrawPropButton (tmpPid);
 				}

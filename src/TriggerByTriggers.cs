@@ -8,7 +8,7 @@ public class TriggerByTriggers : TriggerObject
         base.TurnOnHandle();
         foreach (TriggerObject c in conditions)
         {
-            if (c.IsTurnOn)
+            if (!c.IsTurnOn)
             {
                 return;
             }

@@ -378,6 +378,7 @@ namespace Game.Tests
 			Play.Seconds (0.3f);
 			Assert.NotSame (before, At (game, 1));
 			Assert.Equal (StateF2A.ItemType.empty, At (game, 1).itemType);
+			Assert.Same (At (game, 0), Assert.Single (game.itemList.HeadItems));
 			Assert.Equal (0, unlocks ());
 
 			Drag1Scene.Drag (0, 2);

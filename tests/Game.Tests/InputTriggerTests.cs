@@ -420,10 +420,10 @@ namespace Game.Tests
 			TriggerByTriggers byTriggers = Trigger<TriggerByTriggers> ("ByTriggers");
 			byTriggers.multiTurnOn = true;
 			byTriggers.conditions = new TriggerObject[] { condition };
-			byTriggers.triggers = new TriggerObject[] { Trigger<EgoMessage> ("conditions off", true) };
-			condition.TurnOn ();
+			byTriggers.triggers = new TriggerObject[] { Trigger<EgoMessage> ("conditions on", true) };
 			byTriggers.TurnOn ();
-			condition.TurnOff ();
+			Assert.Empty (log);
+			condition.TurnOn ();
 			byTriggers.TurnOn ();
 			WaitTrigger wait = Trigger<WaitTrigger> ("Wait");
 			wait.triggers = new TriggerObject[] { Trigger<EgoMessage> ("waited", true) };
@@ -441,10 +441,10 @@ namespace Game.Tests
 			var targets = new GameObject[3];
 			for (int i = 0; i < 3; i++) targets[i] = Node ("Target" + i);
 			started.AddComponent<RandomShow> ().targets = targets;
-			Assert.Equal (new[] { "conditions off" }, log);
+			Assert.Equal (new[] { "conditions on" }, log);
 			started.SetActive (true);
 			Play.Frames ();
-			Assert.Equal (new[] { "conditions off", "started" }, log);
+			Assert.Equal (new[] { "conditions on", "started" }, log);
 			Assert.Single (Array.FindAll (targets, t => t.activeSelf));
 			Assert.True (targets[Ego.GetRandomGameIndex (0, 3)].activeSelf);
 		}

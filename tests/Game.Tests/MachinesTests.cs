@@ -220,6 +220,15 @@ namespace Game.Tests
 			Assert.Equal (1f, play.items[2].child.transform.localScale.x, 3);
 			Assert.Equal (0f, play.items[0].child.transform.localScale.x, 3);
 			Assert.Equal (0f, play.eye.arrow.localEulerAngles.z, 3);
+
+			// switched off and on again, the loop goes on where it stopped
+			play.enabled = false;
+			Play.Seconds (3);
+			play.enabled = true;
+			Play.Seconds (1.5f);
+			Assert.Equal (1f, play.items[0].child.transform.localScale.x, 3);
+			Assert.Equal (0f, play.items[2].child.transform.localScale.x, 3);
+			Assert.Equal (40f, play.eye.arrow.localEulerAngles.z, 3);
 		}
 
 		/// <summary>The machine in a new game where the given games are solved.</summary>

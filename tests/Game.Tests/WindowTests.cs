@@ -325,6 +325,8 @@ namespace Game.Tests
 				PropArea area = new GameObject ("Area").AddComponent<PropArea> ();
 				area.propId = PropId.Pencil;
 				area.gameId = GameId.PencilUse;
+				area.otherPropIds = new[] { PropId.Shell };
+				area.otherGameIds = new[] { GameId.ShellUse };
 				new GameObject ("Game").AddComponent<BaseMiniGame> ().gameId = GameId.KnifeUse;
 			});
 			UserData.DeleteGameData ();
@@ -337,6 +339,11 @@ namespace Game.Tests
 				Gui ("设为二周目");
 				Assert.True (UserData.HasProp (PropId.Pencil));
 				Assert.True (UserData.GameIsUnLock (GameId.KnifeUse));
+				// the area's own game solved, its other prop still gets its button
+				UserData.UnlockGame (GameId.PencilUse);
+				Play.Frames ();
+				Gui ("添加道具 Shell");
+				Assert.True (UserData.HasProp (PropId.Shell));
 				Assert.Contains ("当前周目:" + TwicePlayType.twice, GUI.DrawnLabels);
 				AchievementManager.GetInstance ().UnlockAchievement (AchievementId.EndShipFlyOut);
 				Play.Seconds (2);
