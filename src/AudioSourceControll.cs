@@ -2,7 +2,8 @@
  * Plays one-shot and looping sound clips through a pool of AudioSource components that all live on
  * one GameObject kept across scene loads. Instance creates the singleton and that host object on
  * first access. PlaySound takes an idle pooled source or adds a new one, unloads the clip data
- * that source held if the new clip differs and no other source is playing it, and starts playback scaled by NGUI's sound volume.
+ * that source held if the new clip differs and no other source is playing it, and starts playback
+ * scaled by NGUI's sound volume.
  * StopAllAudios and AutoGC walk the same pool, stopping every playing source or unloading the clip
  * data of idle ones that no playing source shares.
  */

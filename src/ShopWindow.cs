@@ -75,8 +75,8 @@ public class ShopWindow : EgoWindow
 
     void UpdateShopItems(List<ShopItemData> datas)
     {
-        // With 5 rows and 3 results, rows 0–2 are filled and shown and rows 3–4 are hidden; with 7 results,
-        // only the first 5 are shown.
+        // With 5 rows and 3 results, rows 0–2 are filled and shown and rows 3–4 are hidden; with 7
+        // results, only the first 5 are shown.
         int searchMinLength = datas.Count;
         searchMinLength = Mathf.Min(shopItems.Length, searchMinLength);
         for (int i = 0; i < searchMinLength; i++)
