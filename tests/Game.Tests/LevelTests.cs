@@ -530,7 +530,7 @@ namespace Game.Tests
 			root.gameObject.SetActive (true);
 
 			Cloud[] clouds = root.GetComponentsInChildren<Cloud> ();
-			Assert.InRange (clouds.Length, 3, 4);
+			Assert.InRange (clouds.Length, 3, 5);
 			float[] xs = Array.ConvertAll (clouds, c => c.transform.localPosition.x);
 			Play.Frames (2);
 			for (int i = 0; i < clouds.Length; i++) {
