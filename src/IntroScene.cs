@@ -18,6 +18,6 @@ public class IntroScene : EgoScene
 
     private void OnFinishHandle()
     {
-        EgoManager.Current.GotoLevel("H3");
+        EgoManager.Current.GotoLevel(Config.FIRST_LEVEL);
     }
 }

@@ -61,7 +61,7 @@ public class LevelControl : EgoModule
 			else if (Config.IsEndingLevel (realLevel))
 			{
 				ChangeBgm (AudioId.EndMusic);
-			} else if (realLevel == "Teach") {
+			} else if (realLevel == Config.TeachLevel) {
 				ChangeBgm (AudioId.TeachMusic);
 			} else if (Config.IsAncientLevel (CurrentLevel)) {
 				ChangeBgm (AudioId.Game2Music);

@@ -79,10 +79,10 @@ public class MenuScene : EgoScene
             Debug.Log("进入二周目!");
         }
 
-        string startLevel = "H3";
+        string startLevel = Config.FIRST_LEVEL;
         if (isFirstPlay)
         {
-            startLevel = "Teach";
+            startLevel = Config.TeachLevel;
         }
 
         UserData.DeleteGameData();
@@ -111,17 +111,17 @@ public class MenuScene : EgoScene
         switch (curLv)
         {
             //第一次需要从逃生室开始
-            case "Ending":
-            case "Ending2":
-            case "Truth":
+            case Config.EndingLevel1:
+            case Config.EndingLevel2:
+            case Config.EndingTruth:
                 {
                     if (UserData.CurPlayingType == TwicePlayType.first)
                     {
-                        curLv = "C4";
+                        curLv = Config.RocketTopLevel;
                     }
                     else
                     {
-                        curLv = "Truth";
+                        curLv = Config.EndingTruth;
                     }
                 }
                 break;
