@@ -239,14 +239,14 @@ public abstract class BaseSaveData
     /// <summary>
     /// 字典转换成字符串
     /// </summary>
-    /// <param name="x"></param>
+    /// <param name="dic"></param>
     /// <returns></returns>
-    string DictionaryToString(Dictionary<string, string> x)
+    string DictionaryToString(Dictionary<string, string> dic)
     {
         string result = string.Empty;
-        if (x.Count > 0)
+        if (dic.Count > 0)
         {
-            foreach (var item in x)
+            foreach (var item in dic)
             {
                 result += item.Key + "#_#" + item.Value + "#;#";
             }
@@ -262,12 +262,12 @@ public abstract class BaseSaveData
     Dictionary<string, string> StringToDictionary(string data)
     {
         Dictionary<string, string> result = new Dictionary<string, string>();
-        string[] split_1 = new string[] { "#;#" };
-        string[] split_2 = new string[] { "#_#" };
-        string[] stringArray = data.Split(split_1, StringSplitOptions.RemoveEmptyEntries);
+        string[] entrySeparator = new string[] { "#;#" };
+        string[] pairSeparator = new string[] { "#_#" };
+        string[] stringArray = data.Split(entrySeparator, StringSplitOptions.RemoveEmptyEntries);
         for (int i = 0; i < stringArray.Length; i++)
         {
-            string[] tempData = stringArray[i].Split(split_2, StringSplitOptions.None);
+            string[] tempData = stringArray[i].Split(pairSeparator, StringSplitOptions.None);
             if (tempData.Length >= 2)
             {
                 result.Add(tempData[0], tempData[1]);
@@ -278,19 +278,18 @@ public abstract class BaseSaveData
     /// <summary>
     /// 字典转换成byte数组
     /// </summary>
-    /// <param name="x"></param>
+    /// <param name="dic"></param>
     /// <returns></returns>
-    byte[] DictionaryToByte(Dictionary<string, string> x)
+    byte[] DictionaryToByte(Dictionary<string, string> dic)
     {
-        string temp_1 = DictionaryToString(x);
+        string text = DictionaryToString(dic);
         using (MemoryStream ms = new MemoryStream(kSaveDataMaxSize))
         {
             BinaryWriter bw = new BinaryWriter(ms);
-            bw.Write(temp_1);
+            bw.Write(text);
             bw.Close();
             ms.Close();
-            byte[] bytes = ms.GetBuffer();
-            return bytes;
+            return ms.GetBuffer();
         }
     }
     /// <summary>
@@ -305,8 +304,8 @@ public abstract class BaseSaveData
         BinaryReader br = new BinaryReader(ms);
         try
         {
-            string temp_1 = br.ReadString();
-            dic = StringToDictionary(temp_1);
+            string text = br.ReadString();
+            dic = StringToDictionary(text);
         }
         catch (Exception e)
         {

@@ -76,20 +76,20 @@ public class CameraFollow : BaseObject {
 			if( distanceWithFace ) {
 				dist.x *= target.transform.localScale.x;
 			}
-			Vector3 x = target.transform.position + dist;
-			float ex = x.x + deadZone.x;
+			Vector3 desiredPos = target.transform.position + dist;
+			float ex = desiredPos.x + deadZone.x;
 			if( scrollPos.x > ex ) {
 				scrollPos.x = ex;
 			}
-			ex = x.x - deadZone.x;
+			ex = desiredPos.x - deadZone.x;
 			if( scrollPos.x < ex ) {
 				scrollPos.x = ex;
 			}
-			ex = x.y + deadZone.y;
+			ex = desiredPos.y + deadZone.y;
 			if( scrollPos.y > ex ) {
 				scrollPos.y = ex;
 			}
-			ex = x.y - deadZone.y;
+			ex = desiredPos.y - deadZone.y;
 			if( scrollPos.y < ex ) {
 				scrollPos.y = ex;
 			}
@@ -103,7 +103,7 @@ public class CameraFollow : BaseObject {
 				position.y = Mathf.Lerp( position.y, scrollPos.y, spd );
 			}
 			if( followZ ) {
-				position.z = Mathf.Lerp( position.z, x.z, spd );
+				position.z = Mathf.Lerp( position.z, desiredPos.z, spd );
 			}
 
 			if( !walkZone.Equals( zeroRect ) ) {

@@ -264,7 +264,7 @@ public static class ConfigManager
         vo.inited = true;
         vo.id = dic["id"];
         vo.file = dic["file"];
-        vo.languageId = (LanguageId)(Enum.Parse(typeof(LanguageId), vo.id.ToString()));
+        vo.languageId = (LanguageId)(Enum.Parse(typeof(LanguageId), vo.id));
         vo.name = dic["name"];
         return vo;
     }
@@ -342,12 +342,11 @@ public static class ConfigManager
 
     public static DialogId GetPropName(PropId pid)
     {
-        int rocket = 1001;
+        int firstPropId = (int)PropId.Match;
         int id = (int)pid;
-        int did = 10001;
-        int propDialog = (id - rocket) + did;
-        DialogId nameId = (DialogId)propDialog;
-        return nameId;
+        int firstPropNameId = (int)DialogId.Match_Name;
+        int propDialog = (id - firstPropId) + firstPropNameId;
+        return (DialogId)propDialog;
     }
 
     public static bool HasFenvebexCfg(string id)
@@ -375,8 +374,7 @@ public static class ConfigManager
 
     public static DialogId ExchangeDialogId(string id)
     {
-        DialogId did = (DialogId)Enum.Parse(typeof(DialogId), id);
-        return did;
+        return (DialogId)Enum.Parse(typeof(DialogId), id);
     }
 
     private static DialogVO GetDialogConfig(DialogId did)
@@ -412,11 +410,10 @@ public static class ConfigManager
     }
 
 
-    public static LanguageVO GetLanguageConfig(LanguageId did)
+    public static LanguageVO GetLanguageConfig(LanguageId id)
     {
-        string key = ((int)did).ToString();
-        LanguageVO vo = GetConfig(key, languageList);
-        return vo;
+        string key = ((int)id).ToString();
+        return GetConfig(key, languageList);
     }
 
     public static Dictionary<string, AchievementVO> AchievementList
@@ -427,11 +424,10 @@ public static class ConfigManager
         }
     }
 
-    public static AchievementVO GetAchievementConfig(AchievementId did)
+    public static AchievementVO GetAchievementConfig(AchievementId id)
     {
-        string key = ((int)did).ToString();
-        AchievementVO vo = GetConfig(key, achievementList);
-        return vo;
+        string key = ((int)id).ToString();
+        return GetConfig(key, achievementList);
     }
 
     private static T GetConfig<T>(string id, Dictionary<string, T> list)

@@ -13,15 +13,15 @@ public class DarkModal : BaseObject
     {
         base.OnEnable();
 
-        float screenHeight = 0f;
+        float orthographicSize = 0f;
         // Uses the first camera size it finds; if none is above zero, the sprite keeps its
         // previous dimensions.
-        if (EgoManager.Current != null) screenHeight = EgoManager.Current.CameraOrthographicSize;
-        else if (Camera.main != null) screenHeight = Camera.main.orthographicSize;
-        else if (Camera.current != null) screenHeight = Camera.current.orthographicSize;
-        if (screenHeight > 0)
+        if (EgoManager.Current != null) orthographicSize = EgoManager.Current.CameraOrthographicSize;
+        else if (Camera.main != null) orthographicSize = Camera.main.orthographicSize;
+        else if (Camera.current != null) orthographicSize = Camera.current.orthographicSize;
+        if (orthographicSize > 0)
         {
-            Vector2 size = EgoTool.GetCameraSizeInPixel(screenHeight);
+            Vector2 size = EgoTool.GetCameraSizeInPixel(orthographicSize);
             // Adds ten pixels on each axis, e.g. 1280 by 720 becomes 1290 by 730.
             UpdateSize(size.x + 10, size.y + 10);
         }

@@ -25,8 +25,8 @@ public class Door : BaseObject {
         if (isEntered)
             return;
         LevelName tempName = normalLevel;
-		bool needUnlock = gameId != GameId.GAME_NONE && UserData.GameIsUnLock (gameId);
-		if (needUnlock) {
+		bool isUnlocked = gameId != GameId.GAME_NONE && UserData.GameIsUnLock (gameId);
+		if (isUnlocked) {
 			tempName = unlockLevel;
 		}
         string room = tempName.Level;

@@ -189,17 +189,16 @@ public class EgoLogOutput : BaseObject {
 
 	void CopyLines(List<LogLine> lines){
 		int max = lines.Count;
-		List<string> stringToEdit = new List<string>();
+		List<string> texts = new List<string>();
 		for(int i = 0; i < max; i++){
 			LogLine ll = lines[i];
-			stringToEdit.Add(ll.content);
+			texts.Add(ll.content);
 			// Joined with newlines, the "\n" prefix leaves a blank line between a message and its
 			// stack trace.
 			if(ll.logType == LogType.Error || ll.logType == LogType.Exception || ll.logType == LogType.Warning){
-				stringToEdit.Add("\n" + ll.stackTrace);
+				texts.Add("\n" + ll.stackTrace);
 			}
 		}
-		string xx = string.Join("\n", stringToEdit.ToArray());
-		EgoTool.CopyToClipboard(xx);
+		EgoTool.CopyToClipboard(string.Join("\n", texts.ToArray()));
 	}
 }

@@ -248,8 +248,7 @@ public class EgoManager : BaseObject
 		{
 			// The overlay is shown only for a modal current window and is closed otherwise,
 			// including when no window is current.
-			bool model = window.model;
-			ShowDark(window,model);
+			ShowDark(window,window.model);
 		}
 		else
 		{
@@ -440,9 +439,9 @@ public class EgoManager : BaseObject
 		float w = UnityEngine.Screen.width;
 		// Width divided by height: 2436x1125 gives about 2.17 and returns true, 1920x1080 gives
 		// about 1.78 and returns false, and any portrait screen is below 1.
-		float hwRatio = w * 1.0f / h;
+		float aspectRatio = w * 1.0f / h;
 
-		if (hwRatio <= fullDisplayAspectRatio)
+		if (aspectRatio <= fullDisplayAspectRatio)
 		{
 			return false;
 		}

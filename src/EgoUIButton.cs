@@ -58,8 +58,8 @@ public class EgoUIButton : EgoUIInput
                 if (col != null)
                 {
                     col.enabled = value;
-                    EgoUIButton[] viBtns = GetComponents<EgoUIButton>();
-                    foreach (EgoUIButton vUIBtn in viBtns) vUIBtn.SetState(value ? State.Normal : State.Disabled, false);
+                    EgoUIButton[] buttons = GetComponents<EgoUIButton>();
+                    foreach (EgoUIButton button in buttons) button.SetState(value ? State.Normal : State.Disabled, false);
                 }
                 else
                 {
@@ -67,8 +67,8 @@ public class EgoUIButton : EgoUIInput
                     if (b2d != null)
                     {
                         b2d.enabled = value;
-                        EgoUIButton[] viBtns = GetComponents<EgoUIButton>();
-                        foreach (EgoUIButton b in viBtns) b.SetState(value ? State.Normal : State.Disabled, false);
+                        EgoUIButton[] buttons = GetComponents<EgoUIButton>();
+                        foreach (EgoUIButton button in buttons) button.SetState(value ? State.Normal : State.Disabled, false);
                     }
                     else
                     {

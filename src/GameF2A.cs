@@ -63,7 +63,7 @@ public class GameF2A : BaseMiniGame
 
     void CheckUnlock()
     {
-        StateF2A _head;
+        StateF2A _item;
         StateF2A[,] _selectItems = itemList.SelectItems;
         int _selectItemXLength = _selectItems.GetLength(0);
         int _selectItemYLength= _selectItems.GetLength(1);
@@ -73,13 +73,13 @@ public class GameF2A : BaseMiniGame
         {
             for (int q = 0; q < _selectItemYLength; q++)
             {
-                _head = _selectItems[p, q];
-                if (_head.IsHead && _head.HasStep)
+                _item = _selectItems[p, q];
+                if (_item.IsHead && _item.HasStep)
                 {
                     return;
                 }
 
-                if (!_head.IsFull)
+                if (!_item.IsFull)
                 {
                     return;
                 }
@@ -290,13 +290,12 @@ public class GameF2A : BaseMiniGame
 
     DrawLineVO CreateLine(StateF2A fromItem, StateF2A toItem)
     {
-        DrawLineVO _lineData = new DrawLineVO()
+        return new DrawLineVO()
         {
             from = fromItem.child.transform.position,
             to = toItem.child.transform.position,
             color = lineColor
         };
-        return _lineData;
     }
 
     void CreateTail(StateF2A item, StateF2A head, StateF2A parent)

@@ -116,15 +116,15 @@ public class InstanceList : BaseObject
 	{
 		if (prefab != null) {
 			
-			GameObject temp = EgoTool.Instance (prefab, transform);
+			GameObject go = EgoTool.Instance (prefab, transform);
 			
-			temp.name = x + "_" + y;
+			go.name = x + "_" + y;
 			
-			SetLocalPosition (x, y, temp.transform);
+			SetLocalPosition (x, y, go.transform);
 
-			SetGameObject (temp, x, y);
+			SetGameObject (go, x, y);
 
-			IsCreated (temp, x, y);
+			IsCreated (go, x, y);
 		}
 	}
 

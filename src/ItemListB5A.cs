@@ -20,15 +20,15 @@ public class ItemListB5A : InstanceList
 	public override void SetGameObject (GameObject obj, int x, int y)
 	{
 		base.SetGameObject (obj, x, y);
-		StateB5A statePrefab = obj.GetComponent<StateB5A> ();
-		statePrefab.child.name = x + "_" + y + "(" + index + ")";
-		selectItems [x, y] = statePrefab;
-		currentItems.Add (statePrefab);
+		StateB5A state = obj.GetComponent<StateB5A> ();
+		state.child.name = x + "_" + y + "(" + index + ")";
+		selectItems [x, y] = state;
+		currentItems.Add (state);
 
 		if (index <= itemTypes.Length - 1) {
 			StateB5A.LightProperty itemType = itemTypes [index];
-			statePrefab.currentIndex = new EgoPoint2 (x, y);
-			statePrefab.UpdateTypes (itemType);
+			state.currentIndex = new EgoPoint2 (x, y);
+			state.UpdateTypes (itemType);
 		}
 
 		index++;

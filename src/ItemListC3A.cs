@@ -17,13 +17,13 @@ public class ItemListC3A : InstanceList
 	public override void SetGameObject (GameObject obj, int x, int y)
 	{
 		base.SetGameObject (obj, x, y);
-		StateC3A statePrefab = obj.GetComponent<StateC3A> ();
-		statePrefab.child.name = x + "_" + y + "(" + index + ")";
-		selectItems [x, y] = statePrefab;
+		StateC3A state = obj.GetComponent<StateC3A> ();
+		state.child.name = x + "_" + y + "(" + index + ")";
+		selectItems [x, y] = state;
 
 		if (index <= itemTypes.Length - 1) {
 			StateC3A.ItemType itemType = itemTypes [index];
-			statePrefab.ChangeType (itemType);
+			state.ChangeType (itemType);
 		}
 
 		index++;

@@ -230,8 +230,7 @@ public class Painter : EgoDragInput
             FileControll.CreateFolder(dir);
         }
 
-        var path = dir + "/paint_" + index + ".png";
-        return path;
+        return dir + "/paint_" + index + ".png";
     }
 
 	Texture2D CreateText(byte[] datas)
@@ -440,30 +439,30 @@ public class Painter : EgoDragInput
     /// <param name="paths"></param>
     private void DrawPaths(Vector3[] paths)
     {
-        Vector3[] paths2;
+        Vector3[] pathsToDraw;
         // Paths of more than two points are smoothed through EgoTool.ExchangeSmoothCurve when
         // smooth is at least 1.
         if (paths.Length > 2)
         {
             if (smooth >= 1)
             {
-                paths2 = EgoTool.ExchangeSmoothCurve(paths, this.smooth);
+                pathsToDraw = EgoTool.ExchangeSmoothCurve(paths, this.smooth);
             }
             else
             {
-                paths2 = paths;
+                pathsToDraw = paths;
             }
         }
         else
         {
-            paths2 = paths;
+            pathsToDraw = paths;
         }
 
         // Segments are painted without applying, so the texture is uploaded once at the end.
-        for (var i = 0; i < paths2.Length - 1; i++)
+        for (var i = 0; i < pathsToDraw.Length - 1; i++)
         {
-            var fromPos = paths2[i];
-            var toPos = paths2[i + 1];
+            var fromPos = pathsToDraw[i];
+            var toPos = pathsToDraw[i + 1];
             Draw(fromPos, toPos, false);
         }
 
@@ -500,10 +499,9 @@ public class Painter : EgoDragInput
             lerpValue += brushSizeSpeed * Time.deltaTime;
         }
         var size = isBrush ? brushSize : eraseSize;
-        var hard = hardness;
         // The texture is uploaded only if PaintLine reports a change and an immediate update was
         // asked for.
-        if (Drawing.PaintLine(fromPos, toPos, size, color, hard, CurrentText) && rightNow)
+        if (Drawing.PaintLine(fromPos, toPos, size, color, hardness, CurrentText) && rightNow)
         {
             CurrentText.Apply(false);
         }
