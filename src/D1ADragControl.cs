@@ -93,8 +93,7 @@ public class D1ADragControl : EgoDragAround
     {
         get
         {
-            float res = EgoTool.RotationBetween360(curMinutes * -minutesToDegrees);
-            return res;
+            return EgoTool.RotationBetween360(curMinutes * -minutesToDegrees);
         }
     }
 }

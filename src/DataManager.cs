@@ -151,11 +151,9 @@ public class DataManager {
 	public static string GetData( string key, string defaultValue, bool iCloudSave ) {
 		key = ExchangeKey( key );
 		if ( IcloudAllowd && iCloudSave ) {
-			string value = ICloudManager.GetDataFromICloud( key, defaultValue );
-			return value;
+			return ICloudManager.GetDataFromICloud( key, defaultValue );
 		} else {
-			string value = PlayerPrefsFile.GetString( key, defaultValue );
-            return value;
+			return PlayerPrefsFile.GetString( key, defaultValue );
 		}
 	}
 	#endregion

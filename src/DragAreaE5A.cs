@@ -122,7 +122,6 @@ public class DragAreaE5A : BaseObject
 
     EgoPoint2 GetItemIndex(ItemE5A item)
     {
-        EgoPoint2 index = puzzleList.GetIndexByPosition(item.anchor.position, false);
-        return index;
+        return puzzleList.GetIndexByPosition(item.anchor.position, false);
     }
 }

@@ -38,8 +38,7 @@ public class DragAreaF0A : EgoDragArea
         {
             // Press events carry no finger position, so the last NGUI event position is used
             // instead.
-            Vector2 _imagePos = UICamera.lastEventPosition;
-            game.OnPress(GetWorldPos(_imagePos));
+            game.OnPress(GetWorldPos(UICamera.lastEventPosition));
         }
     }
 }

@@ -217,8 +217,7 @@ public static class Ego
     /// <returns></returns>
     public static int GetRandomGameIndex(int min, int max, int randomSeed)
     {
-        int index = EgoTool.RandomRange(min, max, randomSeed);
-        return index;
+        return EgoTool.RandomRange(min, max, randomSeed);
     }
 
     private static bool isCrack;

@@ -19,8 +19,7 @@ public class EyeItemF4 : BaseObject
 
     public void ChangeAnger(int i, bool useTween)
     {
-        float _angleZ = i * angerPerOnce;
-        ExtraTransform.SetLocalAngleZ(arrow, _angleZ);
+        ExtraTransform.SetLocalAngleZ(arrow, i * angerPerOnce);
         if (useTween)
         {
             playTween.PlayTweens(true, true);

@@ -369,8 +369,7 @@ public class GameB5A : BaseMiniGame
                 ItemB5A curItem = dragItems[i];
                 Vector2 offset = itemList.size;
                 offset.y = 0;
-                Vector3 preDis = preItem.CurrentPos + (Vector3)offset;
-                curItem.MoveTo(preDis);
+                curItem.MoveTo(preItem.CurrentPos + (Vector3)offset);
             }
             if (canMove)
             {
@@ -403,8 +402,7 @@ public class GameB5A : BaseMiniGame
                 ItemB5A curItem = dragItems[i];
                 Vector2 offset = itemList.size;
                 offset.y = 0;
-                Vector3 preDis = preItem.CurrentPos - (Vector3)offset;
-                curItem.MoveTo(preDis);
+                curItem.MoveTo(preItem.CurrentPos - (Vector3)offset);
             }
             if (canMove)
             {

@@ -148,8 +148,7 @@ public class GameC3A : BaseMiniGame
 		for (int i = 0; i < items.Count; i++) {
 			ItemC3A item = items [i];
 			if (item.parent != null) {
-				DrawLineVO vo;
-				vo = new DrawLineVO ();
+				DrawLineVO vo = new DrawLineVO ();
 				vo.from = item.anchor.position;
 				vo.to = item.parent.anchor.position;
 				vo.color = Color.white;

@@ -37,10 +37,7 @@ public class GameH2A : BaseMiniGame {
 			item.list.SetActive (item == selectCfg);
 		}
 
-		var defaultData = selectCfg.matchItemIndexs;
-		var stateList = selectCfg.states;
-
-		UpdateInitCfg (stateList, defaultData);
+		UpdateInitCfg (selectCfg.states, selectCfg.matchItemIndexs);
 	}
 
 	public void ClickReplay()

@@ -18,7 +18,7 @@ public class GirlControlD7 : BaseObject {
 
         int count = CacheData.d7EnterCount;
         int div = count % changeCount;
-        showIndex = (int)(count / changeCount);
+        showIndex = count / changeCount;
         showIndex = (showIndex) % (datas.Length - 1) + 1;
         if(div != 0 || count == 0)
         {
@@ -61,7 +61,7 @@ public class GirlControlD7 : BaseObject {
                 break;
         }
 
-        if (gid != 0 && !UserData.GameIsUnLock(gid))
+        if (gid != GameId.GAME_NONE && !UserData.GameIsUnLock(gid))
         {
             UserData.UnlockGame(gid);
         }

@@ -698,8 +698,7 @@ public class HintWindow : EgoWindow
             return;
         }
 
-        HintVO vo = CurrentHintVO;
-        ShowAnswer(vo.dialogId.ToString(), 0);
+        ShowAnswer(CurrentHintVO.dialogId.ToString(), 0);
     }
 
     private void ShowPayAnswer()

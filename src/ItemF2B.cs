@@ -43,8 +43,7 @@ public class ItemF2B : BaseLevelItem
         }
 
         curNum = num;
-        Item _item = configs[num];
-        ChangeIcon(_item.cfg);
+        ChangeIcon(configs[num].cfg);
     }
 
     void ChangeIcon(int[] cfg)

@@ -20,8 +20,7 @@ public static class PlayerPrefsFile
     }
     public static string GetString(string key, string value = "")
     {
-        string result = saveData.GetString(key, value);
-        return result;
+        return saveData.GetString(key, value);
     }
 
     public static void SetFloat(string key, float value)

@@ -96,7 +96,6 @@ public class PropArea : BaseObject {
 	{
 		if (pid == PropId.PROP_NONE)
 			return -1;
-		int index = Array.IndexOf(otherPropIds, pid);
-        return index;
+		return Array.IndexOf(otherPropIds, pid);
 	}
 }

@@ -62,8 +62,7 @@ public class SaveDataForPC : BaseSaveData
     {
         get
         {
-            string folderPath = Application.persistentDataPath;
-            return folderPath;
+            return Application.persistentDataPath;
         }
     }
 
