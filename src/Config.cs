@@ -135,7 +135,7 @@ public class Config
     };
 
     public static string[] EndingLevels = {
-            "Ending","Ending2","Truth"
+            EndingLevel1,EndingLevel2,EndingTruth
         };
 
     public static bool SupportDraw

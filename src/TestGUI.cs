@@ -19,7 +19,7 @@ public class TestGUI : BaseObject {
 	public static void Init(){
 		if(instance == null){
 			GameObject go = new GameObject("TestGUI");
-			TestGUI tl = go.AddComponent<TestGUI>();
+			go.AddComponent<TestGUI>();
 		}
 	}
 

@@ -9,8 +9,7 @@ public class UnlockByGameIds : UnlockCheck
         base.Unlock();
         if (!unlockGameId.Equals(GameId.GAME_NONE))
         {
-            bool isunlock = UserData.GameIsUnLock(unlockGameId);
-            if (!isunlock)
+            if (!UserData.GameIsUnLock(unlockGameId))
             {
                 UserData.UnlockGame(unlockGameId);
             }
