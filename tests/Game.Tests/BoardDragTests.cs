@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	static class Drag1Scene
+	static class BoardScene
 	{
 		public static GameObject Level;
 
@@ -79,7 +79,7 @@ namespace Game.Tests
 		}
 	}
 
-	public class Drag1B5ATests
+	public class BoardDragB5ATests
 	{
 		const GameId Id = GameId.B1Door;
 		const StateB5A.ItemType Red = StateB5A.ItemType.red, Blue = StateB5A.ItemType.blue;
@@ -87,33 +87,33 @@ namespace Game.Tests
 		// Lamps (red) on cells 0 and 1; pieces blue, red, red: a slide left by one lights both.
 		static ItemListB5A Build ()
 		{
-			Transform level = Drag1Scene.NewLevel ();
+			Transform level = BoardScene.NewLevel ();
 			GameObject lamp = EngineHost.CreatePrefab ("Lamp");
 			LightB5A light = lamp.AddComponent<LightB5A> ();
 			light.icon = lamp.AddComponent<SpriteRenderer> ();
 			light.lightIcons = light.darkIcons = new Sprite[6];
 			GameObject cell = EngineHost.CreatePrefab ("Cell");
 			StateB5A state = cell.AddComponent<StateB5A> ();
-			state.child = Drag1Scene.Obj ("child", cell.transform);
+			state.child = BoardScene.Obj ("child", cell.transform);
 			state.lightPrefab = lamp;
-			state.anchors = Drag1Scene.Anchors (cell.transform);
+			state.anchors = BoardScene.Anchors (cell.transform);
 			GameObject piece = EngineHost.CreatePrefab ("Piece");
 			ItemB5A item = piece.AddComponent<ItemB5A> ();
-			item.anchor = Drag1Scene.Obj ("center", piece.transform, new Vector3 (0.5f, -0.5f)).transform;
+			item.anchor = BoardScene.Obj ("center", piece.transform, new Vector3 (0.5f, -0.5f)).transform;
 			item.icon = piece.AddComponent<SpriteRenderer> ();
 			item.icons = new Sprite[6];
 			item.lightPrefab = EngineHost.CreatePrefab ("Ray");
-			item.anchors = Drag1Scene.Anchors (piece.transform);
+			item.anchors = BoardScene.Anchors (piece.transform);
 			item.tweenPos = piece.AddComponent<TweenPosition> ();
 			item.tweenPos.enabled = false;
 			item.tweenPos.duration = 0.05f;
 			item.tweenPos.onFinished.Add (new EventDelegate (item, "MoveToFinish"));
 
-			GameB5A game = Drag1Scene.Obj ("GameB5A", level).AddComponent<GameB5A> ();
+			GameB5A game = BoardScene.Obj ("GameB5A", level).AddComponent<GameB5A> ();
 			game.gameId = Id;
-			game.itemList = Drag1Scene.Grid<ItemListB5A> (game.transform, cell);
+			game.itemList = BoardScene.Grid<ItemListB5A> (game.transform, cell);
 			game.itemPrefab = piece;
-			game.itemParent = Drag1Scene.Obj ("Items", game.transform).transform;
+			game.itemParent = BoardScene.Obj ("Items", game.transform).transform;
 			// the forwarder passes the finger's delta in screen pixels: 100 px are one unit here
 			game.dragPercent = 0.01f;
 			game.maxDelta = Vector2.one;
@@ -121,11 +121,11 @@ namespace Game.Tests
 			game.cfgs = new[] { new GameB5A.Cfg {
 				states = new[] { lit, lit, new StateB5A.LightProperty () },
 				itemTypes = new[] { Blue, Red, Red } } };
-			Drag1Scene.Area<DragAreaB5A> (level).game = game;
-			game.door = Drag1Scene.Obj ("Door", level).AddComponent<Door> ();
+			BoardScene.Area<DragAreaB5A> (level).game = game;
+			game.door = BoardScene.Obj ("Door", level).AddComponent<Door> ();
 			game.door.gameId = Id;
 			game.door.unlockLevel.defaultLevel = "B4";
-			Drag1Scene.Open ();
+			BoardScene.Open ();
 			return game.itemList;
 		}
 
@@ -141,15 +141,15 @@ namespace Game.Tests
 		public void SlidingTheRowLeftWrapsThePiecesLightsTheLampsAndUnlocksOnce ()
 		{
 			ItemListB5A grid = Build ();
-			var unlocks = Drag1Scene.CountUnlocks (Id);
+			var unlocks = BoardScene.CountUnlocks (Id);
 
-			Drag1Scene.Drag (1, 0);
+			BoardScene.Drag (1, 0);
 
 			Assert.Equal ("red red blue", Row (grid));
 			Assert.True (grid.GetSelctItem (0, 0).IsAllLightShow () && grid.GetSelctItem (1, 0).IsAllLightShow ());
 			Assert.Equal (1, unlocks ());
 			// solved: the row no longer moves; after backDelay the door leads to its unlocked level
-			Drag1Scene.Drag (1, 0);
+			BoardScene.Drag (1, 0);
 			Assert.Equal ("red red blue", Row (grid));
 			Play.Seconds (1);
 			Assert.Equal ("B4", EgoManager.Current.CurrentLevel);
@@ -160,14 +160,14 @@ namespace Game.Tests
 		public void AShortDragSnapsBackAndAWrongSlideLeavesTheLampsDark ()
 		{
 			ItemListB5A grid = Build ();
-			var unlocks = Drag1Scene.CountUnlocks (Id);
+			var unlocks = BoardScene.CountUnlocks (Id);
 
-			Play.Drag (Play.ScreenOf (Drag1Scene.Cell (0)), Play.ScreenOf (Drag1Scene.Cell (0.45f)), 3);
+			Play.Drag (Play.ScreenOf (BoardScene.Cell (0)), Play.ScreenOf (BoardScene.Cell (0.45f)), 3);
 			Play.Seconds (0.2f);
 			Assert.Equal ("blue red red", Row (grid));
 			Assert.Equal (grid.GetSelctItem (0, 0).transform.position, grid.GetSelctItem (0, 0).inItem.transform.position);
 
-			Drag1Scene.Drag (0, 1);
+			BoardScene.Drag (0, 1);
 
 			Assert.Equal ("red blue red", Row (grid));
 			Assert.False (grid.GetSelctItem (0, 0).IsAllLightShow ());
@@ -175,18 +175,18 @@ namespace Game.Tests
 		}
 	}
 
-	public class Drag1C3ATests
+	public class BoardDragC3ATests
 	{
 		const GameId Id = GameId.C3SleepBoxDoor;
 
 		// Cells empty, red, red; a red chain with its head on cell 0 and its tail on cell 1.
 		static GameC3A Build ()
 		{
-			Transform level = Drag1Scene.NewLevel ();
+			Transform level = BoardScene.NewLevel ();
 			GameObject cell = EngineHost.CreatePrefab ("Cell");
 			StateC3A state = cell.AddComponent<StateC3A> ();
-			state.child = Drag1Scene.Obj ("child", cell.transform);
-			state.spRender = Drag1Scene.Obj ("bg", cell.transform).AddComponent<SpriteRenderer> ();
+			state.child = BoardScene.Obj ("child", cell.transform);
+			state.spRender = BoardScene.Obj ("bg", cell.transform).AddComponent<SpriteRenderer> ();
 			state.icons = new Sprite[7];
 			GameObject piece = EngineHost.CreatePrefab ("Piece");
 			ItemC3A item = piece.AddComponent<ItemC3A> ();
@@ -194,20 +194,20 @@ namespace Game.Tests
 			item.icon = piece.AddComponent<SpriteRenderer> ();
 			item.lightIcons = item.darkIcons = new Sprite[7];
 
-			GameC3A game = Drag1Scene.Obj ("GameC3A", level).AddComponent<GameC3A> ();
+			GameC3A game = BoardScene.Obj ("GameC3A", level).AddComponent<GameC3A> ();
 			game.gameId = Id;
-			game.itemList = Drag1Scene.Grid<ItemListC3A> (game.transform, cell);
+			game.itemList = BoardScene.Grid<ItemListC3A> (game.transform, cell);
 			game.itemPrefab = piece;
-			game.itemParent = Drag1Scene.Obj ("Items", game.transform).transform;
-			game.drawLine = Drag1Scene.Lines (game.transform);
+			game.itemParent = BoardScene.Obj ("Items", game.transform).transform;
+			game.drawLine = BoardScene.Lines (game.transform);
 			const StateC3A.ItemType red = StateC3A.ItemType.red;
 			game.cfgs = new[] { new GameC3A.Cfg {
 				itemTypes = new[] { StateC3A.ItemType.empty, red, red },
 				items = new[] {
 					new GameC3A.ItemCfg { initIndex = new Vector2 (0, 0), type = red, name = "head" },
 					new GameC3A.ItemCfg { initIndex = new Vector2 (1, 0), type = red, parentName = "head" } } } };
-			Drag1Scene.Area<DragAreaC3A> (level).game = game;
-			Drag1Scene.Open ();
+			BoardScene.Area<DragAreaC3A> (level).game = game;
+			BoardScene.Open ();
 			return game;
 		}
 
@@ -217,10 +217,10 @@ namespace Game.Tests
 		public void DraggingTheTailOneCellPullsTheHeadAlongAndUnlocksOnce ()
 		{
 			GameC3A game = Build ();
-			var unlocks = Drag1Scene.CountUnlocks (Id);
+			var unlocks = BoardScene.CountUnlocks (Id);
 			ItemC3A head = At (game, 0), tail = At (game, 1);
 
-			Drag1Scene.Drag (1, 2);
+			BoardScene.Drag (1, 2);
 
 			Assert.Same (head, At (game, 1));
 			Assert.Same (tail, At (game, 2));
@@ -233,10 +233,10 @@ namespace Game.Tests
 		public void DraggingTheHeadOntoItsTailReversesTheChainWithoutUnlocking ()
 		{
 			GameC3A game = Build ();
-			var unlocks = Drag1Scene.CountUnlocks (Id);
+			var unlocks = BoardScene.CountUnlocks (Id);
 			ItemC3A head = At (game, 0), tail = At (game, 1);
 
-			Drag1Scene.Drag (0, 1);
+			BoardScene.Drag (0, 1);
 
 			Assert.Same (tail, At (game, 0));
 			Assert.Same (head, At (game, 1));
@@ -244,29 +244,29 @@ namespace Game.Tests
 		}
 	}
 
-	public class Drag1F0ATests
+	public class BoardDragF0ATests
 	{
 		const GameId Id = GameId.F0Door;
 
 		// Head on cell 0, cells 1 and 2 empty.
 		static GameF0A Build ()
 		{
-			Transform level = Drag1Scene.NewLevel ();
+			Transform level = BoardScene.NewLevel ();
 			GameObject cell = EngineHost.CreatePrefab ("Cell");
 			StateF0A state = cell.AddComponent<StateF0A> ();
-			state.child = Drag1Scene.Obj ("child", cell.transform);
-			state.bg = Drag1Scene.Obj ("bg", cell.transform);
-			state.lightItem = Drag1Scene.Obj ("light", cell.transform);
-			state.effect = Drag1Scene.Obj ("effect", cell.transform);
+			state.child = BoardScene.Obj ("child", cell.transform);
+			state.bg = BoardScene.Obj ("bg", cell.transform);
+			state.lightItem = BoardScene.Obj ("light", cell.transform);
+			state.effect = BoardScene.Obj ("effect", cell.transform);
 
-			GameF0A game = Drag1Scene.Obj ("GameF0A", level).AddComponent<GameF0A> ();
+			GameF0A game = BoardScene.Obj ("GameF0A", level).AddComponent<GameF0A> ();
 			game.gameId = Id;
-			game.itemList = Drag1Scene.Grid<ItemListF0A> (game.transform, cell);
-			game.drawLine = Drag1Scene.Lines (game.transform);
+			game.itemList = BoardScene.Grid<ItemListF0A> (game.transform, cell);
+			game.drawLine = BoardScene.Lines (game.transform);
 			game.cfgs = new[] { new GameF0A.Cfg { itemTypes = new[] { StateF0A.ItemType.full, StateF0A.ItemType.empty, StateF0A.ItemType.empty } } };
-			game.dragArea = Drag1Scene.Area<DragAreaF0A> (level);
+			game.dragArea = BoardScene.Area<DragAreaF0A> (level);
 			game.dragArea.game = game;
-			Drag1Scene.Open ();
+			BoardScene.Open ();
 			return game;
 		}
 
@@ -275,18 +275,18 @@ namespace Game.Tests
 		{
 			GameF0A game = Build ();
 			ItemListF0A grid = game.itemList;
-			var unlocks = Drag1Scene.CountUnlocks (Id);
+			var unlocks = BoardScene.CountUnlocks (Id);
 
-			Drag1Scene.Drag (0, 1);
+			BoardScene.Drag (0, 1);
 			Assert.Equal (0, unlocks ());
-			Play.Tap (Play.ScreenOf (Drag1Scene.Cell (2)));
+			Play.Tap (Play.ScreenOf (BoardScene.Cell (2)));
 
 			Assert.True (grid.GetSelctItem (2, 0).IsFull && grid.GetSelctItem (2, 0).lightItem.activeSelf);
 			Assert.Equal (1, unlocks ());
 			Assert.False (game.dragArea.ControlEnable);
 
 			// Solved, a press on a covered cell no longer cuts the path back.
-			Play.Tap (Play.ScreenOf (Drag1Scene.Cell (0)));
+			Play.Tap (Play.ScreenOf (BoardScene.Cell (0)));
 			Assert.True (grid.GetSelctItem (2, 0).IsFull);
 		}
 
@@ -294,13 +294,13 @@ namespace Game.Tests
 		public void APartialPathDoesNotUnlockAndTouchingAnEarlierCellCutsBack ()
 		{
 			ItemListF0A grid = Build ().itemList;
-			var unlocks = Drag1Scene.CountUnlocks (Id);
+			var unlocks = BoardScene.CountUnlocks (Id);
 
-			Play.Tap (Play.ScreenOf (Drag1Scene.Cell (2)));
+			Play.Tap (Play.ScreenOf (BoardScene.Cell (2)));
 			Assert.False (grid.GetSelctItem (2, 0).IsFull);
-			Drag1Scene.Drag (0, 1);
+			BoardScene.Drag (0, 1);
 			Assert.True (grid.GetSelctItem (1, 0).IsFull);
-			Drag1Scene.Drag (1, 0);
+			BoardScene.Drag (1, 0);
 
 			Assert.False (grid.GetSelctItem (1, 0).IsFull);
 			Assert.True (grid.GetSelctItem (0, 0).IsFull);
@@ -308,36 +308,36 @@ namespace Game.Tests
 		}
 	}
 
-	public class Drag1F2ATests
+	public class BoardDragF2ATests
 	{
 		const GameId Id = GameId.F2LeftDoorOpen;
 
 		// A head "two" on cell 0, cells 1 and 2 empty; a replay button with its spin tween.
 		static GameF2A Build (out GameObject replay)
 		{
-			Transform level = Drag1Scene.NewLevel ();
+			Transform level = BoardScene.NewLevel ();
 			GameObject cell = EngineHost.CreatePrefab ("Cell");
 			StateF2A state = cell.AddComponent<StateF2A> ();
-			state.child = Drag1Scene.Obj ("child", cell.transform);
-			state.head = Drag1Scene.Obj ("head", cell.transform);
-			state.tail = Drag1Scene.Obj ("tail", cell.transform);
-			state.hightLight = Drag1Scene.Obj ("highlight", cell.transform);
+			state.child = BoardScene.Obj ("child", cell.transform);
+			state.head = BoardScene.Obj ("head", cell.transform);
+			state.tail = BoardScene.Obj ("tail", cell.transform);
+			state.hightLight = BoardScene.Obj ("highlight", cell.transform);
 
-			GameF2A game = Drag1Scene.Obj ("GameF2A", level).AddComponent<GameF2A> ();
+			GameF2A game = BoardScene.Obj ("GameF2A", level).AddComponent<GameF2A> ();
 			game.gameId = Id;
-			game.itemList = Drag1Scene.Grid<ItemListF2A> (game.transform, cell);
-			game.drawLine = Drag1Scene.Lines (game.transform);
+			game.itemList = BoardScene.Grid<ItemListF2A> (game.transform, cell);
+			game.drawLine = BoardScene.Lines (game.transform);
 			game.cfgs = new[] { new GameF2A.Cfg { itemTypes = new[] { StateF2A.ItemType.two, StateF2A.ItemType.empty, StateF2A.ItemType.empty } } };
-			game.dragArea = Drag1Scene.Area<DragAreaF2A> (level);
+			game.dragArea = BoardScene.Area<DragAreaF2A> (level);
 			game.dragArea.game = game;
-			replay = Drag1Scene.Obj ("Replay", level, new Vector3 (-3, 3));
+			replay = BoardScene.Obj ("Replay", level, new Vector3 (-3, 3));
 			replay.AddComponent<BoxCollider> ();
 			replay.AddComponent<UIButton> ().onClick.Add (new EventDelegate (game, "ClickReplay"));
 			game.replayTween = replay.AddComponent<TweenRotation> ();
 			game.replayTween.enabled = false;
 			game.replayTween.duration = 0.2f;
 			game.replayTween.onFinished.Add (new EventDelegate (game, "ReplayTweenFinish"));
-			Drag1Scene.Open ();
+			BoardScene.Open ();
 			return game;
 		}
 
@@ -348,9 +348,9 @@ namespace Game.Tests
 		{
 			GameObject replay;
 			GameF2A game = Build (out replay);
-			var unlocks = Drag1Scene.CountUnlocks (Id);
+			var unlocks = BoardScene.CountUnlocks (Id);
 
-			Drag1Scene.Drag (0, 2);
+			BoardScene.Drag (0, 2);
 
 			Assert.Equal (StateF2A.ItemType.tail, At (game, 2).itemType);
 			Assert.Same (At (game, 0), At (game, 2).headItem);
@@ -364,15 +364,15 @@ namespace Game.Tests
 		{
 			GameObject replay;
 			GameF2A game = Build (out replay);
-			var unlocks = Drag1Scene.CountUnlocks (Id);
+			var unlocks = BoardScene.CountUnlocks (Id);
 
-			Drag1Scene.Drag (0, 1);
+			BoardScene.Drag (0, 1);
 			Assert.Equal (StateF2A.ItemType.tail, At (game, 1).itemType);
 			Assert.Equal (0, unlocks ());
-			Drag1Scene.Drag (1, 0);
+			BoardScene.Drag (1, 0);
 			Assert.Equal (StateF2A.ItemType.empty, At (game, 1).itemType);
 
-			Drag1Scene.Drag (0, 1);
+			BoardScene.Drag (0, 1);
 			StateF2A before = At (game, 1);
 			Play.Click (replay);
 			Play.Seconds (0.3f);
@@ -381,7 +381,7 @@ namespace Game.Tests
 			Assert.Same (At (game, 0), Assert.Single (game.itemList.HeadItems));
 			Assert.Equal (0, unlocks ());
 
-			Drag1Scene.Drag (0, 2);
+			BoardScene.Drag (0, 2);
 			Assert.Equal (1, unlocks ());
 		}
 	}

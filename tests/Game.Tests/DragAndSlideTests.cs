@@ -25,7 +25,7 @@ namespace Game.Tests
 		public void Dispose () { UserData.On_UnlockGame -= OnUnlock; }
 	}
 
-	file static class Scene2
+	file static class DragScene
 	{
 		/// <summary>An object with components under parent at a world position; the level root is kept inactive
 		/// while building, so Awake comes once the fields are set, as when a scene loads.</summary>
@@ -57,7 +57,7 @@ namespace Game.Tests
 		static Vector3 Dir (float deg) { return new Vector3 (Mathf.Cos (deg * Mathf.Deg2Rad), Mathf.Sin (deg * Mathf.Deg2Rad), 0); }
 	}
 
-	public class Drag2E5ATests
+	public class DragAndSlideE5ATests
 	{
 		GameE5A game;
 		ItemE5A domino;
@@ -68,23 +68,23 @@ namespace Game.Tests
 		{
 			Transform root = Play.NewLevel ().transform;
 			root.gameObject.SetActive (false);
-			game = Scene2.Make<GameE5A> (root, "GameE5A", Vector3.zero);
+			game = DragScene.Make<GameE5A> (root, "GameE5A", Vector3.zero);
 			game.gameId = GameId.E5AGame;
 			game.pieceGameId = GameId.PuzzlePieceUse;
 
 			GameObject cell = EngineHost.CreatePrefab ("Cell");
 			cell.AddComponent<StateItemE5A> ().child = new GameObject ("child");
 			cell.GetComponent<StateItemE5A> ().child.transform.SetParent (cell.transform);
-			game.list = Scene2.Make<PuzzleList_E5A> (game, "List", new Vector3 (-1, 0, 0));
+			game.list = DragScene.Make<PuzzleList_E5A> (game, "List", new Vector3 (-1, 0, 0));
 			game.list.prefab = cell;
 			game.list.hCount = 2;
 			game.list.space = Vector2.zero;
 
-			game.dropArea = Scene2.Make<DragAreaE5A> (game, "DropArea", new Vector3 (0, -0.5f, 0), typeof (BoxCollider2D));
+			game.dropArea = DragScene.Make<DragAreaE5A> (game, "DropArea", new Vector3 (0, -0.5f, 0), typeof (BoxCollider2D));
 			game.dropArea.GetComponent<BoxCollider2D> ().size = new Vector2 (2, 1);
 			game.dropArea.puzzleList = game.list;
 
-			var puzzle = Scene2.Empty (game, "Puzzle0", Vector3.zero).gameObject;
+			var puzzle = DragScene.Empty (game, "Puzzle0", Vector3.zero).gameObject;
 			domino = Piece (puzzle, new Vector3 (3, -3, 0), new Vector2 (0, 0), new Vector2 (1, 0));
 			ItemE5A single = Piece (puzzle, new Vector3 (-3, -3, 0), new Vector2 (0, 0));
 			game.puzzles = new [] { new GameE5A.Item { list = puzzle, propItem = single, placeItems = new [] { domino } } };
@@ -94,7 +94,7 @@ namespace Game.Tests
 
 		ItemE5A Piece (GameObject puzzle, Vector3 pos, params Vector2[] places)
 		{
-			var piece = Scene2.Make<ItemE5A> (puzzle.transform, "Piece", pos, typeof (SpriteRenderer), typeof (BoxCollider2D));
+			var piece = DragScene.Make<ItemE5A> (puzzle.transform, "Piece", pos, typeof (SpriteRenderer), typeof (BoxCollider2D));
 			piece.GetComponent<BoxCollider2D> ().size = new Vector2 (places.Length, 1);
 			piece.sprite = piece.GetComponent<SpriteRenderer> ();
 			piece.coll2D = piece.GetComponent<BoxCollider2D> ();
@@ -115,7 +115,7 @@ namespace Game.Tests
 			Play.DragWorld (domino.transform.position, new Vector3 (-0.9f, -0.9f, 0));
 
 			Assert.Equal (1, unlocks.Count);
-			Scene2.At (new Vector3 (-1, 0, 0), domino.transform.position);
+			DragScene.At (new Vector3 (-1, 0, 0), domino.transform.position);
 			Assert.False (domino.ControlEnable);
 		}
 
@@ -127,13 +127,13 @@ namespace Game.Tests
 
 			Play.DragWorld (domino.transform.position, new Vector3 (0.5f, -0.5f, 0));
 
-			Scene2.At (new Vector3 (3, -3, 0), domino.transform.position);
+			DragScene.At (new Vector3 (3, -3, 0), domino.transform.position);
 			Assert.Null (domino.IntoItems);
 			Assert.Equal (0, unlocks.Count);
 		}
 	}
 
-	public class Drag2D1ATests
+	public class DragAndSlideD1ATests
 	{
 		D1ADragControl clock;
 
@@ -145,14 +145,14 @@ namespace Game.Tests
 			if (!again)
 				CacheData.d1ACacheData = null;
 			root.gameObject.SetActive (false);
-			var game = Scene2.Make<GameD1A> (root, "GameD1A", Vector3.zero);
+			var game = DragScene.Make<GameD1A> (root, "GameD1A", Vector3.zero);
 			game.gameId = GameId.D1RightDoor;
 			game.initIndexs = new List<int> { 0, 0 };
 			game.answers = new List<int> { 11, 45 };
-			clock = Scene2.Make<D1ADragControl> (game, "Clock", Vector3.zero, typeof (BoxCollider2D));
+			clock = DragScene.Make<D1ADragControl> (game, "Clock", Vector3.zero, typeof (BoxCollider2D));
 			clock.GetComponent<BoxCollider2D> ().size = new Vector2 (4, 4);
-			clock.hourStick = Scene2.Empty (clock, "Hour", Vector3.zero);
-			clock.mimutesStick = Scene2.Empty (clock, "Minutes", Vector3.zero);
+			clock.hourStick = DragScene.Empty (clock, "Hour", Vector3.zero);
+			clock.mimutesStick = DragScene.Empty (clock, "Minutes", Vector3.zero);
 			clock.game = game;
 			game.dragControl = clock;
 			root.gameObject.SetActive (true);
@@ -166,7 +166,7 @@ namespace Game.Tests
 			Build ();
 
 			// 87 degrees counter-clockwise from 0:00: back to the previous hour.
-			Scene2.DragAround (Vector3.zero, 1.5f, 90, 177);
+			DragScene.DragAround (Vector3.zero, 1.5f, 90, 177);
 
 			Assert.Equal (1, unlocks.Count);
 			Assert.Equal (11, clock.CurrentHour);
@@ -182,7 +182,7 @@ namespace Game.Tests
 			Build ();
 
 			// 57 degrees clockwise: 0:09.
-			Scene2.DragAround (Vector3.zero, 1.5f, 0, -57);
+			DragScene.DragAround (Vector3.zero, 1.5f, 0, -57);
 			Assert.Equal (0, unlocks.Count);
 			Build (true);
 
@@ -193,7 +193,7 @@ namespace Game.Tests
 		}
 	}
 
-	public class Drag2E1ATests
+	public class DragAndSlideE1ATests
 	{
 		ItemE1A left, right;
 
@@ -205,7 +205,7 @@ namespace Game.Tests
 			if (!again)
 				CacheData.e1ACacheData = null;
 			root.gameObject.SetActive (false);
-			var game = Scene2.Make<GameE1A> (root, "GameE1A", Vector3.zero);
+			var game = DragScene.Make<GameE1A> (root, "GameE1A", Vector3.zero);
 			game.gameId = GameId.E1Door;
 			left = Item (game, -3);
 			right = Item (game, 3);
@@ -218,11 +218,11 @@ namespace Game.Tests
 
 		static ItemE1A Item (GameE1A game, float x)
 		{
-			var item = Scene2.Make<ItemE1A> (game, "Item", new Vector3 (x, 0, 0));
+			var item = DragScene.Make<ItemE1A> (game, "Item", new Vector3 (x, 0, 0));
 			item.radius = 1.5f;
-			item.anchor = Scene2.Empty (item, "Anchor", item.transform.position);
-			item.block = Scene2.Empty (item, "Block", item.transform.position);
-			var drag = Scene2.Make<ItemE1ADragControl> (item, "Drag", item.transform.position, typeof (BoxCollider2D));
+			item.anchor = DragScene.Empty (item, "Anchor", item.transform.position);
+			item.block = DragScene.Empty (item, "Block", item.transform.position);
+			var drag = DragScene.Make<ItemE1ADragControl> (item, "Drag", item.transform.position, typeof (BoxCollider2D));
 			drag.GetComponent<BoxCollider2D> ().size = new Vector2 (4, 4);
 			drag.item = item;
 			item.dragColl = drag.GetComponent<BoxCollider2D> ();
@@ -236,11 +236,11 @@ namespace Game.Tests
 			Build ();
 
 			// 95 degrees counter-clockwise snaps to 90; 20 clockwise from 0 snaps to 342.
-			Scene2.DragAround (left.transform.position, 1.5f, 0, 95);
+			DragScene.DragAround (left.transform.position, 1.5f, 0, 95);
 			Assert.Equal (90, left.CurrentIntAngle);
-			Scene2.At (new Vector3 (-3, 1.5f, 0), left.block.position);
+			DragScene.At (new Vector3 (-3, 1.5f, 0), left.block.position);
 			Assert.Equal (0, unlocks.Count);
-			Scene2.DragAround (right.transform.position, 1.5f, 0, -20);
+			DragScene.DragAround (right.transform.position, 1.5f, 0, -20);
 
 			Assert.Equal (342, right.CurrentIntAngle);
 			Assert.Equal (1, unlocks.Count);
@@ -253,18 +253,18 @@ namespace Game.Tests
 			using var unlocks = new UnlockCount (GameId.E1Door);
 			Build ();
 
-			Scene2.DragAround (left.transform.position, 1.5f, 0, 95);
-			Scene2.DragAround (right.transform.position, 1.5f, 0, 20);
+			DragScene.DragAround (left.transform.position, 1.5f, 0, 95);
+			DragScene.DragAround (right.transform.position, 1.5f, 0, 20);
 			Assert.Equal (0, unlocks.Count);
 			Build (true);
 
 			Assert.Equal (90, left.CurrentIntAngle);
 			Assert.Equal (18, right.CurrentIntAngle);
-			Scene2.At (new Vector3 (-3, 1.5f, 0), left.block.position);
+			DragScene.At (new Vector3 (-3, 1.5f, 0), left.block.position);
 		}
 	}
 
-	public class Drag2F4ATests
+	public class DragAndSlideF4ATests
 	{
 		ItemF4A top, bottom;
 
@@ -276,7 +276,7 @@ namespace Game.Tests
 			if (!again)
 				CacheData.f4ACacheData = null;
 			root.gameObject.SetActive (false);
-			var game = Scene2.Make<GameF4A> (root, "GameF4A", Vector3.zero);
+			var game = DragScene.Make<GameF4A> (root, "GameF4A", Vector3.zero);
 			game.gameId = GameId.F4Game;
 			top = Item (game, 1);
 			bottom = Item (game, -1);
@@ -289,10 +289,10 @@ namespace Game.Tests
 
 		static ItemF4A Item (GameF4A game, float y)
 		{
-			var item = Scene2.Make<ItemF4A> (game, "Item", Vector3.zero);
-			var slider = Scene2.Make<EgoUISlider> (item, "Slider", new Vector3 (0, y, 0), typeof (BoxCollider));
+			var item = DragScene.Make<ItemF4A> (game, "Item", Vector3.zero);
+			var slider = DragScene.Make<EgoUISlider> (item, "Slider", new Vector3 (0, y, 0), typeof (BoxCollider));
 			slider.GetComponent<BoxCollider> ().size = new Vector3 (4.5f, 0.5f, 1);
-			slider.thumb = Scene2.Empty (slider, "Thumb", Vector3.zero);
+			slider.thumb = DragScene.Empty (slider, "Thumb", Vector3.zero);
 			slider.fromPos = new Vector3 (-2, 0, 0);
 			slider.toPos = new Vector3 (2, 0, 0);
 			slider.numberOfSteps = 5;
@@ -316,7 +316,7 @@ namespace Game.Tests
 			Slide (bottom, 2.4f);
 
 			Assert.Equal (1, unlocks.Count);
-			Scene2.At (new Vector3 (2, -1, 0), bottom.slider.thumb.position);
+			DragScene.At (new Vector3 (2, -1, 0), bottom.slider.thumb.position);
 			Play.DragWorld (new Vector3 (-2, 1, 0), new Vector3 (-1, 1, 0));
 			Assert.Equal (2, top.CurrentStep);
 		}
@@ -333,11 +333,11 @@ namespace Game.Tests
 			Build (true);
 
 			Assert.Equal (2, top.CurrentStep);
-			Scene2.At (new Vector3 (1, -1, 0), bottom.slider.thumb.position);
+			DragScene.At (new Vector3 (1, -1, 0), bottom.slider.thumb.position);
 		}
 	}
 
-	public class Drag2H2ATests
+	public class DragAndSlideH2ATests
 	{
 		ItemH2A red, blue;
 		StateH2A[] nodes;
@@ -348,9 +348,9 @@ namespace Game.Tests
 		{
 			Transform root = Play.NewLevel ().transform;
 			root.gameObject.SetActive (false);
-			var game = Scene2.Make<GameH2A> (root, "GameH2A", Vector3.zero);
+			var game = DragScene.Make<GameH2A> (root, "GameH2A", Vector3.zero);
 			game.gameId = GameId.UpstairDoorH2;
-			var graph = Scene2.Empty (game, "Graph", Vector3.zero);
+			var graph = DragScene.Empty (game, "Graph", Vector3.zero);
 			nodes = new [] {
 				Node (graph, new Vector3 (-2, 0, 0), StateH2A.ItemType.type2),
 				Node (graph, new Vector3 (2, 0, 0), StateH2A.ItemType.type1),
@@ -365,7 +365,7 @@ namespace Game.Tests
 
 			GameObject line = EngineHost.CreatePrefab ("Line");
 			line.AddComponent<LineRenderer> ();
-			game.drawLine = Scene2.Make<DrawLine> (game, "Lines", Vector3.zero);
+			game.drawLine = DragScene.Make<DrawLine> (game, "Lines", Vector3.zero);
 			game.drawLine.parent = game.drawLine.transform;
 			game.drawLine.lineInstance = line;
 			root.gameObject.SetActive (true);
@@ -374,14 +374,14 @@ namespace Game.Tests
 
 		static StateH2A Node (Transform graph, Vector3 pos, StateH2A.ItemType type)
 		{
-			var node = Scene2.Make<StateH2A> (graph, "Node", pos, typeof (BoxCollider));
+			var node = DragScene.Make<StateH2A> (graph, "Node", pos, typeof (BoxCollider));
 			node.currentType = type;
 			return node;
 		}
 
 		static ItemH2A Item (GameH2A game, StateH2A.ItemType type)
 		{
-			var item = Scene2.Make<ItemH2A> (game, "Item", Vector3.zero, typeof (SpriteRenderer));
+			var item = DragScene.Make<ItemH2A> (game, "Item", Vector3.zero, typeof (SpriteRenderer));
 			item.spRender = item.GetComponent<SpriteRenderer> ();
 			item.itemType = type;
 			item.lightIcons = new Sprite [3];
@@ -407,13 +407,13 @@ namespace Game.Tests
 			Build ();
 
 			Tap (nodes [0]);
-			Scene2.At (nodes [2].transform.position, red.transform.position);
+			DragScene.At (nodes [2].transform.position, red.transform.position);
 			Tap (nodes [1]);
 			Assert.Equal (0, unlocks.Count);
 			Tap (nodes [2]);
 
-			Scene2.At (nodes [1].transform.position, red.transform.position);
-			Scene2.At (nodes [0].transform.position, blue.transform.position);
+			DragScene.At (nodes [1].transform.position, red.transform.position);
+			DragScene.At (nodes [0].transform.position, blue.transform.position);
 			Assert.Same (red.lightIcon, red.spRender.sprite);
 			Assert.Equal (1, unlocks.Count);
 			Assert.False (nodes [0].ControlEnable);
@@ -429,7 +429,7 @@ namespace Game.Tests
 			Tap (nodes [0]);
 			Tap (nodes [2]);
 
-			Scene2.At (nodes [0].transform.position, red.transform.position);
+			DragScene.At (nodes [0].transform.position, red.transform.position);
 			Assert.Equal (0, unlocks.Count);
 		}
 	}
